@@ -1,8 +1,5 @@
 using UnityEngine;
 using Schemas;
-using Proto;
-using msg_config;
-using Millstone;
 
 public class ArenaPanel : PanelBase { 
 

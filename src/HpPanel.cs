@@ -109,7 +109,7 @@ public class HpPanel : PanelBase
 		}
 		else
 		{
-			if(Game.playerType == PlayerType.Player)
+			if(Game.playerType == GamePlayerType.P1)
 			{
 				// Single-player mode: player 1 uses Panel and the second slot is hidden; otherwise
 				// the player-2 name sprite is set.

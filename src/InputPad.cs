@@ -276,7 +276,7 @@ public class InputPad : MonoBehaviour
         }
 		
 		// The COM player reads Game.player and every other player reads Game.player2.
-		if (cntl.playerType == PlayerType.COM)
+		if (cntl.playerType == GamePlayerType.P1)
         {
         	s = (100 + Game.player.getVocation()).ToString() + s;
         }
@@ -302,7 +302,7 @@ public class InputPad : MonoBehaviour
 			val += "\r\n" + key;
             if (key == "L1")
             {
-				if(cntl.playerType==PlayerType.COM)
+				if(cntl.playerType==GamePlayerType.P1)
 				{
 					HpPanel.instance.changeP1Selected(-1);
 				}else
@@ -312,7 +312,7 @@ public class InputPad : MonoBehaviour
             }
             else if (key == "R1")
             {
-				if(cntl.playerType==PlayerType.COM)
+				if(cntl.playerType==GamePlayerType.P1)
 				{
 					HpPanel.instance.changeP1Selected(1);
 				}else
@@ -322,7 +322,7 @@ public class InputPad : MonoBehaviour
             }
             else if (key == "L2")
             {
-				if(cntl.playerType==PlayerType.COM)
+				if(cntl.playerType==GamePlayerType.P1)
 				{
 					ItemConfigItem itemConfigItem = ItemConfig.getInstance().getAll()[HpPanel.instance.P1Selected];
 	              	Item item = Bag.findByType((ItemType)itemConfigItem.type);
@@ -411,7 +411,7 @@ public class InputPad : MonoBehaviour
 					if ( canmove )
 					{
 						// In two-player games the partner watcher must also allow the step.
-						if (Game.playerType == GameType.Single || (Game.playerType != GameType.Single && 
+						if (Game.playerType == GamePlayerType.P1 || (Game.playerType != GamePlayerType.P1 && 
 							Watch2PlayersBehaviour.instance.canMoveTo(gameObject, target_pos)))
 						{
 							cntl.transform.localPosition = target_pos;
@@ -464,7 +464,7 @@ public class InputPad : MonoBehaviour
     private bool isAttackDown(out string key)
     {
         key = string.Empty;
-		if(cntl.playerType==PlayerType.COM)
+		if(cntl.playerType==GamePlayerType.P1)
         {
             if (Input.GetKeyDown(KeyCode.Z))
             {

@@ -78,7 +78,7 @@ public class LoadingPanel :PanelBase {
 		}
 		
 		
-		if(type == LoadingEventType.EnterHome || type == LoadingEventType.EnterTollgate){
+		if(type == LoadingEventType.EnterHome || type == LoadingEventType.EnterTollgate || type == LoadingEventType.EnterCopy){
 			UIContainer.getInstance().activePanel("CopyGoPanel",false,false,true,false,false,false);	
 			UIContainer.getInstance().activePanel("ShopPanel",true,false,true,false,true,false);	
 			

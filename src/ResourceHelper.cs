@@ -72,7 +72,7 @@ public class ResourceHelper
     /// <summary>
     /// Loads synchronously from Resources; cb gets null when nothing is found.
     /// </summary>
-    public static void Instantiate(string name, string url, onLoaded cb, bool auto_clean = true)
+    public static void Instantiate(string name, string url, onLoaded cb, bool libImmediately = true)
     {
         UnityEngine.Object obj = Resources.Load(url);
         cb(name, obj);

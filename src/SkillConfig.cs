@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Xml;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 
@@ -45,4 +46,42 @@ public class SkillTemplate
 {
 	public string id="";
 	public List<SkillAtomTemplate> atoms=new List<SkillAtomTemplate> ();
+}
+
+/// <summary>
+/// The skills' atoms, read from skill.xml: each skill element holds atom elements with start_time,
+/// name, script_name and script_params ("key=value;..." as Config.fromStromgToParams reads it).
+/// </summary>
+public class SkillConfig
+{
+	protected static List<SkillTemplate> skills=new List<SkillTemplate>();
+	
+	public static void loadSkill(string path)
+	{
+		skills.Clear();
+		XmlDocument doc=Config.getLocalXmlDoc(path);
+		foreach(XmlElement node in doc.DocumentElement.SelectNodes("skill")){
+			SkillTemplate skill=new SkillTemplate();
+			skill.id=node.GetAttribute("id");
+			foreach(XmlElement atomNode in node.SelectNodes("atom")){
+				SkillAtomTemplate atom=new SkillAtomTemplate();
+				atom.start_time=float.Parse(atomNode.GetAttribute("start_time"),System.Globalization.CultureInfo.InvariantCulture);
+				atom.name=atomNode.GetAttribute("name");
+				atom.script_name=atomNode.GetAttribute("script_name");
+				foreach(KeyValuePair<string,object> param in Config.fromStromgToParams(atomNode.GetAttribute("script_params"))){
+					atom.script_params.Add(param);
+				}
+				skill.atoms.Add(atom);
+			}
+			skills.Add(skill);
+		}
+	}
+	
+	/// <summary>
+	/// Null when there is no such skill.
+	/// </summary>
+	public static SkillTemplate findSkill(string id)
+	{
+		return skills.Find(obj=>obj.id==id);
+	}
 }

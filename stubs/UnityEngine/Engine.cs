@@ -42,6 +42,7 @@ namespace UnityEngine
             pendingLevel = null;
             quitRequested = false;
             frameCount = 0;
+            exceptions = 0;
             assetsPath = assets;
             dataPath = assets;
             persistentDataPath = save;

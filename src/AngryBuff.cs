@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class AngryBuff : MonoBehaviour {
+	public PlayerControl cntl;
+}

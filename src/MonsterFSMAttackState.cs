@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class MonsterFSMAttackState : MonsterFSMState {
+	public static readonly string STATE_NAME="Attack";
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class MonsterFSMDeadState : MonsterFSMState {
+	public static readonly string STATE_NAME="Dead";
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class MonsterFSMStandState : MonsterFSMState {
+	public static readonly string STATE_NAME="Stand";
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class NpcControl : MonoBehaviour {
+	public Schemas.NpcConfigNpc npc_template;
+	
+	public void talk(){
+	}
+}

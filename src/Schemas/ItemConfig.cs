@@ -1,0 +1,9 @@
+using System.Xml.Serialization;
+
+namespace Schemas
+{
+	public class ItemConfig
+	{
+		[XmlElement("item")] public ItemConfigItem[] item;
+	}
+}

@@ -1,0 +1,9 @@
+using System.Xml.Serialization;
+
+namespace Schemas
+{
+	public class NpcConfig
+	{
+		[XmlElement("npc")] public NpcConfigNpc[] npc;
+	}
+}

@@ -1,0 +1,9 @@
+using System.Xml.Serialization;
+
+namespace Schemas
+{
+	public class TollgateConfigTollgateStageNextId
+	{
+		[XmlAttribute] public int id;
+	}
+}

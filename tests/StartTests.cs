@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void TitleScreenLoadsConfigsThenEntersModeSelect()
+    {
+        using (Play p = new Play())
+        {
+            p.run("wait 1", "key Return", "wait 0.5");
+            Assert.True(p.open("EnterPanel"));
+            Assert.Contains("VersionLabel: label \"欢迎进入", p.screen);
+            Assert.Contains("v" + Config.version + "\"", p.screen);
+            Assert.Contains("music login_bg2", p.screen);
+            Assert.NotNull(SceneMapConfig.findById("302"));
+            Assert.NotNull(SkillConfig.findSkill("a1"));
+            Assert.Equal("MonsterConfig.xsd", MonsterConfig.xsd);
+
+            p.run("wait 2", "key Return", "wait 2");
+            Assert.False(p.open("EnterPanel"));
+            Assert.Contains("List/Mode1: sprite adventurous_normal", p.screen);
+            Assert.Contains("List/Mode3: sprite fight_press", p.screen);
+        }
+    }
+
+    [Fact]
+    public void EscapeAsksBeforeQuitting()
+    {
+        using (Play p = new Play())
+        {
+            p.run("wait 3", "key Escape", "wait 1");
+            Assert.Contains("Title: label \"是否退出游戏？\"", p.screen);
+            p.run("click UIContainer/MessagePanel/CancelButton", "wait 0.5");
+            Assert.False(p.open("MessagePanel"));
+            Assert.True(p.open("EnterPanel"));
+            Assert.False(Engine.quitRequested);
+
+            p.run("key Escape", "wait 1", "click UIContainer/MessagePanel/ConfirmButton");
+            Assert.True(Engine.quitRequested);
+        }
+    }
+
+    [Fact]
+    public void ClosedPanelComesBackFresh()
+    {
+        using (Play p = new Play())
+        {
+            p.run("wait 3");
+            MessagePanel.title = "a";
+            MessagePanel.reset();
+            MessagePanel.hideCancelButton = true;
+            UIContainer.getInstance().activePanel("MessagePanel", true, true, true);
+            MessagePanel first = MessagePanel.instance;
+            Assert.False(Play.at("UIContainer/MessagePanel/CancelButton").activeSelf);
+
+            p.run("click UIContainer/MessagePanel/ConfirmButton", "wait 0.5");
+            Assert.True(first == null);
+            MessagePanel.title = "b";
+            MessagePanel.reset();
+            UIContainer.getInstance().activePanel("MessagePanel", true, true, true);
+            Assert.True(Play.at("UIContainer/MessagePanel/CancelButton").activeSelf);
+            Assert.Contains("Title: label \"b\"", p.screen);
+        }
+    }
+
+    [Fact]
+    public void MissingMapIsLoggedAndTheOthersLoad()
+    {
+        string copy = Path.Combine(Path.GetTempPath(), "assets-" + Guid.NewGuid().ToString("N"));
+        foreach (string file in Directory.GetFiles(Path.Combine(Play.assets, "StreamingAssets"), "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(copy, "StreamingAssets", Path.GetRelativePath(Path.Combine(Play.assets, "StreamingAssets"), file));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to);
+        }
+        File.Delete(Path.Combine(copy, "StreamingAssets", "map", "102.xml"));
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        try
+        {
+            Engine.reset(copy, copy);
+            Console.SetOut(log);
+            TollgateConfig.loadFromLocal();
+            SceneMapConfig.scenes.Clear();
+            SceneMapConfig.loadFromLocal();
+        }
+        finally
+        {
+            Console.SetOut(console);
+            Directory.Delete(copy, true);
+        }
+        Assert.Contains("102.xml", log.ToString());
+        Assert.Null(SceneMapConfig.findById("102"));
+        Assert.NotNull(SceneMapConfig.findById("201"));
+    }
+}
