@@ -37,10 +37,24 @@ public class UIProgressBar : MonoBehaviour
 
 public class UISlider : UIProgressBar { }
 
-/// <summary>Setting it on clears the toggles of the other children of its parent.</summary>
+/// <summary>Setting it on clears the toggles of the other children of its parent. A click checks
+/// or unchecks a lone toggle and checks one of a group.</summary>
 public class UIToggle : MonoBehaviour
 {
     [SerializeField] bool mValue;
+
+    void OnClick() { value = !value || group; }
+
+    bool group
+    {
+        get
+        {
+            foreach (Transform sibling in transform.parent)
+                if (sibling != transform && sibling.GetComponent<UIToggle>() != null) return true;
+            return false;
+        }
+    }
+
     public bool value
     {
         get { return mValue; }

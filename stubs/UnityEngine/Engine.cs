@@ -437,16 +437,16 @@ namespace UnityEngine
         /// <summary>Destroys every root object, then builds Assets/Scenes/name.xml.</summary>
         public static void loadLevel(string name)
         {
-            foreach (Transform t in roots.ToArray()) destroyNow(t.go);
-            invokes.Clear();
-            routines.Clear();
-            destroyQueue.Clear();
             string file = Path.Combine(assetsPath, "Scenes", name + ".xml");
             if (!File.Exists(file))
             {
                 Debug.LogError("Level '" + name + "' couldn't be loaded");
                 return;
             }
+            foreach (Transform t in roots.ToArray()) destroyNow(t.go);
+            invokes.Clear();
+            routines.Clear();
+            destroyQueue.Clear();
             Application.loadedLevelName = name;
             List<GameObject> built = new List<GameObject>();
             foreach (XElement e in XElement.Load(file).Elements("GameObject"))
