@@ -672,6 +672,7 @@ public class ShopPanel : PanelBase
 
 		updateShopList();
 
+		clearGameObjects(transform.Find("Bag/BagList"));
 		Item[] values = Bag.getAll();
 
 		for (int i = 0; i < values.Length; ++i) {

@@ -18,6 +18,8 @@ public class UICamera : MonoBehaviour
     public static RaycastHit lastHit;
     public static MouseOrTouch currentTouch;
 
+    void Awake() { if (currentCamera == null) currentCamera = GetComponent<Camera>(); }
+
     /// <summary>False, with nothing delivered, for an object a player cannot touch: inactive, or
     /// behind a disabled collider or button.</summary>
     public static bool click(GameObject target) { return touch(target, "OnClick", null); }

@@ -22,8 +22,16 @@ namespace UnityEngine
             else new GameObject(first.Name).AddComponent(first);
         }
 
-        /// <summary>Runs one command line; what it prints goes to the console.</summary>
+        /// <summary>Runs one command line; what it prints goes to the console. A command that
+        /// names nothing there is says so and changes nothing.</summary>
         public static void command(string line)
+        {
+            try { run(line); }
+            catch (ArgumentException e) { Console.WriteLine(e.Message); }
+            catch (FormatException e) { Console.WriteLine(e.Message); }
+        }
+
+        static void run(string line)
         {
             string[] w = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
             if (w.Length == 0) return;
