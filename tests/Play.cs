@@ -20,6 +20,8 @@ public class Play : IDisposable
     public void start(string scene = null)
     {
         Game.last_key_ticket = 0;
+        ((System.Collections.Generic.HashSet<string>)typeof(DemonstratePanel)
+            .GetField("showedIds", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
         Host.start(assets, save, typeof(Startup), scene);
     }
 
@@ -30,6 +32,18 @@ public class Play : IDisposable
     }
 
     public string screen { get { return Host.screen(); } }
+
+    /// <summary>From the title screen into the copy of that place in the list, one player, until
+    /// the stage's opening is over and the joystick is there.</summary>
+    public static Play toCopy(int copy, System.Action beforeStage = null)
+    {
+        Play p = new Play().run("wait 3", "key Return", "wait 2", "key Return", "wait 2", "key Return", "wait 3.5");
+        for (int i = 0; i < copy; i++) p.run("key RightArrow", "wait 1.5");
+        if (beforeStage != null) beforeStage();
+        return p.run("key Return", "wait 6.5");
+    }
+
+    public static PlayerControl hero { get { return Game.playerObject.GetComponent<PlayerControl>(); } }
 
     /// <summary>The panel of that name is open.</summary>
     public bool open(string panel) { return UIContainer.getInstance() != null && UIContainer.getInstance().isPanelActive(panel); }

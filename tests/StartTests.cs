@@ -14,7 +14,7 @@ public class StartTests
             Assert.True(p.open("EnterPanel"));
             Assert.Contains("VersionLabel: label \"欢迎进入", p.screen);
             Assert.Contains("v" + Config.version + "\"", p.screen);
-            Assert.Contains("music login_bg2", p.screen);
+            Assert.Contains("audio login_bg2", p.screen);
             Assert.NotNull(SceneMapConfig.findById("302"));
             Assert.NotNull(SkillConfig.findSkill("a1"));
             Assert.Equal("MonsterConfig.xsd", MonsterConfig.xsd);

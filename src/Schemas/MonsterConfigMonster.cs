@@ -8,5 +8,7 @@ namespace Schemas
 		[XmlAttribute] public string name;
 		[XmlAttribute] public int type;
 		[XmlAttribute] public string model_name;
+		[XmlAttribute] public int hp;
+		[XmlAttribute] public int atk;
 	}
 }

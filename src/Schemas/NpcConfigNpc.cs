@@ -8,5 +8,6 @@ namespace Schemas
 		[XmlAttribute] public string name;
 		[XmlAttribute] public string model_name;
 		[XmlAttribute] public int npc_type;
+		[XmlAttribute] public string words;
 	}
 }

@@ -1,7 +1,7 @@
 // Replacement for the EasyTouch add-on's on-screen joystick and buttons, written from what the game
 // calls. The host holds the stick or a button; an active joystick raises its move event every frame
 // while the stick is held and its end event on release, and a button sends OnDown, OnPressed (each
-// frame held) and OnUp to its own object.
+// frame held) and OnUp to its own object. Both draw themselves with OnGUI, as EasyTouch does.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -35,6 +35,8 @@ public class EasyJoystick : MonoBehaviour
 
     void OnDisable() { if (moving) end(); }
 
+    void OnGUI() { GUI.Label(new Rect(0, 0, 100, 100), "joystick" + (moving ? " " + held : "")); }
+
     void end()
     {
         moving = false;
@@ -58,6 +60,8 @@ public class EasyButton : MonoBehaviour
     }
 
     public static void releaseAll() { pressed.Clear(); }
+
+    void OnGUI() { GUI.Label(new Rect(0, 0, 50, 50), "button " + name + (buttonNormalColor.r < 1 ? " grey" : "") + (down ? " pressed" : "")); }
 
     void Update()
     {

@@ -37,8 +37,8 @@ namespace UnityEngine
         /// <summary>Empties the scene and the clock; used by a host before it starts a game.</summary>
         public static void reset(string assets, string save)
         {
-            foreach (Transform t in roots.ToArray()) destroyNow(t.go);
-            roots.Clear(); behaviours.Clear(); invokes.Clear(); routines.Clear(); destroyQueue.Clear();
+            clearScene();
+            behaviours.Clear(); invokes.Clear(); routines.Clear(); destroyQueue.Clear();
             pendingLevel = null;
             quitRequested = false;
             frameCount = 0;
@@ -443,7 +443,7 @@ namespace UnityEngine
                 Debug.LogError("Level '" + name + "' couldn't be loaded");
                 return;
             }
-            foreach (Transform t in roots.ToArray()) destroyNow(t.go);
+            clearScene();
             invokes.Clear();
             routines.Clear();
             destroyQueue.Clear();
@@ -456,6 +456,12 @@ namespace UnityEngine
                 built.Add(g);
             }
             foreach (GameObject g in built) activate(g);
+        }
+
+        /// <summary>Destroys every root object, and any that their OnDestroy makes.</summary>
+        static void clearScene()
+        {
+            while (roots.Count > 0) foreach (Transform t in roots.ToArray()) destroyNow(t.go);
         }
 
         /// <summary>Builds a prefab asset (outside the scene) from its plain XML form.</summary>

@@ -92,7 +92,7 @@ namespace UnityEngine
         }
 
         /// <summary>The open panels with their visible widgets, the actors with position and clip,
-        /// the music and what OnGUI drew.</summary>
+        /// the looping audio (music) and what OnGUI drew.</summary>
         public static string screen()
         {
             StringBuilder s = new StringBuilder();
@@ -111,8 +111,8 @@ namespace UnityEngine
                 }
                 else actors(root, s);
             }
-            foreach (AudioSource a in audio())
-                s.Append("music " + a.clip.name + (a.mute ? " (muted)" : "") + "\n");
+            foreach (AudioSource a in looping())
+                s.Append("audio " + a.clip.name + (a.mute ? " (muted)" : "") + "\n");
             foreach (string g in GUI.drawn) s.Append("gui " + g.Replace("\n", " | ") + "\n");
             return s.ToString();
         }
@@ -133,14 +133,12 @@ namespace UnityEngine
                     UIToggle tg = c.GetComponent<UIToggle>();
                     UIProgressBar bar = c.GetComponent<UIProgressBar>();
                     UIInput input = c.GetComponent<UIInput>();
-                    EasyButton button = c.GetComponent<EasyButton>();
                     if (l != null && l.text != "") seen.Add("label \"" + l.text.Replace("\n", " | ") + "\"");
                     if (sp != null && sp.spriteName != "") seen.Add("sprite " + sp.spriteName + (sp.fillAmount < 1 ? string.Format(CultureInfo.InvariantCulture, " fill {0:0.00}", sp.fillAmount) : ""));
                     if (tx != null && tx.mainTexture != null) seen.Add("texture " + tx.mainTexture.name);
                     if (tg != null) seen.Add(tg.value ? "toggle on" : "toggle off");
                     if (bar != null) seen.Add(string.Format(CultureInfo.InvariantCulture, "bar {0:0.00}", bar.value));
                     if (input != null) seen.Add("input \"" + input.value + "\"");
-                    if (button != null) seen.Add("button" + (button.buttonNormalColor.r < 1 ? " grey" : ""));
                     if (w != null && w.alpha < 0.99f) seen.Add(string.Format(CultureInfo.InvariantCulture, "alpha {0:0.00}", w.alpha));
                     if (seen.Count > 0) s.Append("  " + p + ": " + string.Join(", ", seen) + "\n");
                 }
@@ -153,13 +151,14 @@ namespace UnityEngine
             foreach (Animation a in root.GetComponentsInChildren<Animation>())
             {
                 Transform actor = a.name == "body" && a.transform.parent != null ? a.transform.parent : a.transform;
+                if (actor.lossyScale.x == 0) continue;
                 string path = actor.name;
                 for (Transform p = actor.parent; p != null; p = p.parent) path = p.name + "/" + path;
                 s.Append("actor " + path + " " + actor.position + (a.transform.lossyScale.x < 0 ? " mirrored" : "") + " " + (a.playing ?? "-") + "\n");
             }
         }
 
-        static List<AudioSource> audio()
+        static List<AudioSource> looping()
         {
             List<AudioSource> playing = new List<AudioSource>();
             foreach (Behaviour b in Engine.behaviours)
