@@ -38,6 +38,7 @@ public class Zone : MonoBehaviour
 
     void Start ()
     {
+        start_time = Time.time;
         Resources.UnloadUnusedAssets ();
         //一进来就播放背景音乐
         MusicManager.getInstance ().play ("zone_bg2", true, 0.3f);
@@ -296,11 +297,7 @@ public class Zone : MonoBehaviour
                     int total_time = (int)(Time.time - start_time);
 
 
-                    // Both operands are ints, so this is integer division: 12 s of combo over 40 s
-                    // of monster time gives 0, and a ratio below 1 always truncates to 0. If no
-                    // monster time was recorded, duration_time is 0 and the division throws
-                    // DivideByZeroException.
-                    CopyScorePanel.mfcontinuSkillRote = combo_duration_time / duration_time;
+                    CopyScorePanel.mfcontinuSkillRote = 100f * combo_duration_time / duration_time;
 					CopyScorePanel.mIclearanceTime = total_time;
 					CopyScorePanel.mIhightDoubleHit = ComboPanel.instance.max_combo;
 

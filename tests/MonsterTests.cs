@@ -3,47 +3,30 @@ using Xunit;
 
 public class MonsterTests
 {
-    static MonsterControl[] monsters
-    {
-        get { GameObject root = GameObject.Find("_Monster"); return root == null ? new MonsterControl[0] : root.GetComponentsInChildren<MonsterControl>(); }
-    }
-
-    /// <summary>Waits until every monster there is has finished its entrance and showcase.</summary>
-    static void untilFighting(Play p)
-    {
-        for (int i = 0; i < 60 && (monsters.Length == 0 || System.Array.Exists(monsters, m => m.fsm == null)); i++) p.run("wait 0.5");
-    }
-
-    static void killAll(Play p)
-    {
-        foreach (MonsterControl m in monsters) if (m.hp > 0) m.hurt(Play.hero, 100000, false);
-        p.run("wait 1.5");
-    }
-
     [Fact]
     public void WavesComeByTheirModeAndEntrance()
     {
         using (Play p = Play.toCopy(0))
         {
-            Assert.Equal(2, monsters.Length);
-            Assert.True(monsters[0].transform.Find("body").localPosition.y < 0);
-            untilFighting(p);
-            Assert.Equal(0, monsters[0].transform.Find("body").localPosition.y, 2);
+            Assert.Equal(2, Play.monsters.Length);
+            Assert.True(Play.monsters[0].transform.Find("body").localPosition.y < 0);
+            p.untilFighting();
+            Assert.Equal(0, Play.monsters[0].transform.Find("body").localPosition.y, 2);
             Assert.Null(GameObject.Find("_Npc/传送门").GetComponent<NpcControl>().enabled ? "shown" : null);
-            killAll(p);
+            p.killWave();
             Assert.True(GameObject.Find("_Npc/传送门").GetComponent<NpcControl>().enabled);
             Assert.Contains("CopyGoPanel", p.screen);
             Play.hero.transform.position = new Vector3(9.5f, 0, 2);
             p.run("wait 3");
             Assert.Equal(102, Zone.stage.id);
-            untilFighting(p);
-            Assert.Single(monsters);
-            Assert.Equal(Play.hero.transform.position.x + 3, monsters[0].transform.position.x, 1);
+            p.untilFighting();
+            Assert.Single(Play.monsters);
+            Assert.Equal(Play.hero.transform.position.x + 3, Play.monsters[0].transform.position.x, 1);
             Play.hero.transform.position = new Vector3(0, 0, 0);
             p.run("wait 1.5");
-            Assert.Equal(2, monsters.Length);
+            Assert.Equal(2, Play.monsters.Length);
             Assert.NotNull(GameObject.Find("LieFeng"));
-            Assert.Equal(AppearMode.InRange, (AppearMode)monsters[1].raw.raw.appear_mode);
+            Assert.Equal(AppearMode.InRange, (AppearMode)Play.monsters[1].raw.raw.appear_mode);
         }
     }
 
@@ -56,15 +39,15 @@ public class MonsterTests
             p.run("wait 1.1");
             Assert.Contains("DemonName: label \"林间小妖\"", p.screen);
             Assert.Empty(GameObject.FindGameObjectsWithTag("Monster"));
-            untilFighting(p);
+            p.untilFighting();
             Assert.False(p.open("DemonstratePanel"));
             Assert.Equal(2, GameObject.FindGameObjectsWithTag("Monster").Length);
-            monsters[0].hurt(Play.hero, 100000, false);
+            Play.monsters[0].hurt(Play.hero, 100000, false);
             for (int i = 0; i < 20 && !p.open("DemonstratePanel"); i++) p.run("wait 0.5");
             p.run("wait 1.1");
             Assert.Contains("DemonName: label \"裂地刀客\"", p.screen);
-            untilFighting(p);
-            monsters[0].hurt(Play.hero, 100000, false);
+            p.untilFighting();
+            Play.monsters[0].hurt(Play.hero, 100000, false);
             p.run("wait 5");
             Assert.False(p.open("DemonstratePanel"));
         }
@@ -75,10 +58,10 @@ public class MonsterTests
     {
         using (Play p = Play.toCopy(1))
         {
-            untilFighting(p);
+            p.untilFighting();
             p.run("wait 2");
-            Assert.Equal(2, monsters.Length);
-            monsters[0].hurt(Play.hero, 100000, false);
+            Assert.Equal(2, Play.monsters.Length);
+            Play.monsters[0].hurt(Play.hero, 100000, false);
             p.run("wait 3");
             Assert.Equal(3, GameObject.Find("_Monster").transform.childCount);
         }
@@ -89,7 +72,7 @@ public class MonsterTests
     {
         using (Play p = Play.toCopy(0))
         {
-            untilFighting(p);
+            p.untilFighting();
             p.run("wait 5");
             Assert.True(Play.hero.hp < Play.hero.maxhp);
             Play.hero.hp = 250;
@@ -102,7 +85,7 @@ public class MonsterTests
 
             Play.hero.hp = Play.hero.maxhp;
             Play.hero.def = 10000;
-            MonsterControl m = monsters[0];
+            MonsterControl m = Play.monsters[0];
             Play.hero.changeOriToRight();
             Play.hero.transform.position = m.transform.position - new Vector3(1, 0, 0);
             Random.seed = 5;
@@ -121,13 +104,13 @@ public class MonsterTests
     {
         using (Play p = Play.toCopy(0))
         {
-            untilFighting(p);
-            MonsterControl m = monsters[0];
+            p.untilFighting();
+            MonsterControl m = Play.monsters[0];
             m.hurt(Play.hero, 100000, false);
             Assert.True(m.anim.IsPlaying("dead"));
             p.run("wait 1.2");
             Assert.True(m == null);
-            Assert.Single(monsters);
+            Assert.Single(Play.monsters);
 
             int gold = Bag.gold;
             Zone.gold = 0;
@@ -150,8 +133,8 @@ public class MonsterTests
     {
         using (Play p = Play.toCopy(0))
         {
-            untilFighting(p);
-            MonsterControl m = monsters[0];
+            p.untilFighting();
+            MonsterControl m = Play.monsters[0];
             m.hurt(Play.hero, 1, true);
             p.run("wait 0.4");
             Assert.True(m.transform.Find("body").localPosition.y > 1);
@@ -167,15 +150,15 @@ public class MonsterTests
     {
         using (Play p = Play.toCopy(0))
         {
-            untilFighting(p);
-            monsters[0].hurt(Play.hero, 1, false);
+            p.untilFighting();
+            Play.monsters[0].hurt(Play.hero, 1, false);
             p.run("wait 1");
-            monsters[0].hurt(Play.hero, 1, false);
+            Play.monsters[0].hurt(Play.hero, 1, false);
             Assert.Equal(2, ComboPanel.instance.combo);
             p.run("wait 2.5");
             Assert.Equal(0, ComboPanel.instance.combo);
             Assert.DoesNotContain("连击", p.screen);
-            monsters[0].hurt(Play.hero, 1, false);
+            Play.monsters[0].hurt(Play.hero, 1, false);
             Assert.Equal(1, ComboPanel.instance.combo);
             Assert.Equal(2, ComboPanel.instance.max_combo);
             Assert.InRange(ComboPanel.instance.combo_duration_time, 0.9f, 1.1f);

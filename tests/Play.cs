@@ -45,6 +45,25 @@ public class Play : IDisposable
 
     public static PlayerControl hero { get { return Game.playerObject.GetComponent<PlayerControl>(); } }
 
+    public static MonsterControl[] monsters
+    {
+        get { GameObject root = GameObject.Find("_Monster"); return root == null ? new MonsterControl[0] : root.GetComponentsInChildren<MonsterControl>(); }
+    }
+
+    /// <summary>Waits until every monster there is has finished its entrance and showcase.</summary>
+    public void untilFighting()
+    {
+        for (int i = 0; i < 60 && (monsters.Length == 0 || System.Array.Exists(monsters, m => m.fsm == null)); i++) run("wait 0.5");
+    }
+
+    /// <summary>Waits for the wave, then brings every monster down.</summary>
+    public void killWave()
+    {
+        untilFighting();
+        foreach (MonsterControl m in monsters) if (m.hp > 0) m.hurt(hero, 100000, false);
+        run("wait 1.5");
+    }
+
     /// <summary>The panel of that name is open.</summary>
     public bool open(string panel) { return UIContainer.getInstance() != null && UIContainer.getInstance().isPanelActive(panel); }
 
