@@ -125,7 +125,7 @@ public class HpPanel : PanelBase
 			
 			this.transform.Find("Vs").gameObject.SetActive(false);
 			
-			if(Game.gameMode == GameModeType.Endless)
+			if(Game.gameMode != GameModeType.Endless)
 			{
 				this.transform.Find("RoundPanel").gameObject.SetActive(false);
 			}
