@@ -56,8 +56,7 @@ public class MonsterConfig{
         ns.Add("xsi","http://www.w3.org/2001/XMLSchema");
         XmlSerializer ser = new XmlSerializer(typeof(Schemas.MonsterConfig));
         ser.Serialize(writer,MonsterConfig.config,ns);
-        // The writer buffers output, so the stream is closed here before the writer has flushed.
-        stream.Close();writer.Close();
+        writer.Close();stream.Close();
     }
 
     /// <summary>

@@ -79,8 +79,8 @@ public class NpcConfig
 		XmlSerializer serializer=new XmlSerializer(type);
 		serializer.Serialize(tw,config,namespaces);
 		
-		stream.Close();
 		tw.Close();
+		stream.Close();
 	}
 
 	/// <summary>

@@ -21,11 +21,14 @@ public class OggResource : Resource
     {
         if (base.implement())
         {
-            parse(www.GetAudioClip(threeD));
-
-            foreach (onLoaded cb in onLoadeds)
+            if (www.error == null)
             {
-                notifyLoaded(cb);
+                parse(www.GetAudioClip(threeD));
+
+                foreach (onLoaded cb in onLoadeds)
+                {
+                    notifyLoaded(cb);
+                }
             }
 
             onLoadeds.Clear();

@@ -104,7 +104,7 @@ public class SceneMapConfig
 		XmlSerializer serializer=new XmlSerializer(type);
 		serializer.Serialize(tw,scene);
 		
-		stream.Close();
 		tw.Close();
+		stream.Close();
 	}
 }

@@ -154,7 +154,9 @@ namespace UnityEngine
                 if (actor.lossyScale.x == 0) continue;
                 string path = actor.name;
                 for (Transform p = actor.parent; p != null; p = p.parent) path = p.name + "/" + path;
-                s.Append("actor " + path + " " + actor.position + (a.transform.lossyScale.x < 0 ? " mirrored" : "") + " " + (a.playing ?? "-") + "\n");
+                Vector3 turn = actor.localEulerAngles;
+                s.Append("actor " + path + " " + actor.position + (turn == Vector3.zero ? "" : " turned " + turn)
+                    + (a.transform.lossyScale.x < 0 ? " mirrored" : "") + " " + (a.playing ?? "-") + "\n");
             }
         }
 

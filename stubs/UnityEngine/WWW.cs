@@ -51,7 +51,7 @@ namespace UnityEngine
         {
             get
             {
-                if (bundle == null && error == null && !disposed)
+                if ((object)bundle == null && error == null && !disposed)
                 {
                     using (MemoryStream m = new MemoryStream(bytes))
                         bundle = new AssetBundle { name = fileName, mainAsset = Engine.build(XElement.Load(m)) };
