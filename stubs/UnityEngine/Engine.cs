@@ -593,7 +593,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     }
 
@@ -613,12 +612,7 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        /// <summary>No screen here: the movie is only recorded.</summary>
-        public static string lastMovie { get; private set; }
-        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
-        {
-            lastMovie = path;
-            return true;
-        }
+        /// <summary>No screen here: no movie is shown.</summary>
+        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return true; }
     }
 }

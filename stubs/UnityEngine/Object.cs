@@ -82,7 +82,6 @@ namespace UnityEngine
             return Engine.startCoroutine(this, Engine.send(this, methodName) as IEnumerator, methodName);
         }
         public void StopCoroutine(string methodName) { Engine.stopCoroutines(this, methodName); }
-        public void StopAllCoroutines() { Engine.stopCoroutines(this, null); }
     }
 
     public class YieldInstruction { }
@@ -93,10 +92,7 @@ namespace UnityEngine
         internal Coroutine(Engine.Routine routine) { this.routine = routine; }
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     public sealed class WaitForSeconds : YieldInstruction
     {
