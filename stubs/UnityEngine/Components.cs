@@ -89,7 +89,6 @@ namespace UnityEngine
         }
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
         public bool IsPlaying(string name) { return playing == name; }
-        public void Stop() { if (current != null) current.enabled = false; }
 
         void Awake()
         {
