@@ -33,6 +33,10 @@ public class EnterPanel : PanelBase {
 		if(!need_input){
 			return;
 		}
+		// No input is read while a message box is open, so its keys answer the box alone.
+		if(UIContainer.getInstance().isPanelActive("MessagePanel")){
+			return ;
+		}
 
 		// Escape removes the logo effect before the game exits.
 		if(Input.GetKeyDown(KeyCode.Escape)){

@@ -54,6 +54,10 @@ public class SelectCharacterPanel1PPanel : MonoBehaviour {
 		if(!need_input){
 			return ;	
 		}
+		// No input is read while a message box or the shop is open over the picker.
+		if(UIContainer.getInstance().isPanelActive("MessagePanel")||UIContainer.getInstance().isPanelActive("ShopPanel")){
+			return ;
+		}
 		// Left from the first entry wraps to the last; right from the last wraps to 0.
 		if(Input.GetKeyUp(KeyCode.LeftArrow)){
 			int sel = this.sel-1;

@@ -957,7 +957,7 @@ public class Zone : MonoBehaviour
         }
         //判断暂停
 		//如果暂停页面不存在则直接按Esc键或者Home键呼出自定义的暂停页面
-        if (PausePanel.instance == null) {
+        if (PausePanel.instance == null && !UIContainer.getInstance ().isPanelActive ("MessagePanel")) {
             if (Game.isQuitKeyUp (true) || Game.isHomeKeyDown ()) {
                 pause ();
             }

@@ -89,6 +89,12 @@ public class CourseTests
             p.start();
             p.run("wait 3");
             Assert.Equal(10, Bag.gold);
+
+            p.run("key Return", "wait 2", "key Return", "wait 2", "key Return", "wait 3.5", "key Return", "wait 6.5");
+            Play.hero.hurt(Play.hero, 100000, false);
+            p.run("wait 1.5", "key Escape", "wait 0.5");
+            Assert.False(p.open("MessagePanel"));
+            Assert.Contains("Failure: sprite failure", p.screen);
         }
     }
 

@@ -90,6 +90,15 @@ public class MenuTests
             Assert.Equal(499, Bag.gold);
             Assert.Equal(0, Bag.open_careers);
             Assert.Contains("CharacterListItem00/PlayerFlag", p.screen);
+            p.run("key RightArrow", "wait 0.5", "key Return", "wait 1");
+            Assert.Contains("金币不足", p.screen);
+            p.run("key Return", "wait 1");
+            Assert.True(p.open("ShopPanel"));
+            p.run("key Escape", "wait 1.5");
+            Assert.False(p.open("ShopPanel"));
+            Assert.True(p.open("SelectCharacterPanel"));
+            Assert.Equal(Vector3.one, Play.at("Model/Player").transform.localScale);
+            Assert.True(SelectCharacterPanel1PPanel.instance.IsInvoking("actionCounter"));
 
             Bag.gold = 600;
             p.run("key RightArrow", "wait 0.5", "click UIContainer/MessagePanel/ConfirmButton", "wait 1.5");

@@ -38,8 +38,12 @@ public class StartTests
             Assert.True(p.open("EnterPanel"));
             Assert.False(Engine.quitRequested);
 
-            p.run("key Escape", "wait 1", "click UIContainer/MessagePanel/ConfirmButton");
+            p.run("key Escape", "wait 1", "key Escape", "wait 1");
+            Assert.False(p.open("MessagePanel"));
+            Assert.True(p.open("EnterPanel"));
+            p.run("key Escape", "wait 1", "key Return", "wait 1");
             Assert.True(Engine.quitRequested);
+            Assert.False(p.open("ModePanel"));
         }
     }
 
