@@ -91,10 +91,9 @@ public class CopyPanel : PanelBase {
 		SceneConfigScene sceneConfig = SceneConfig.findById("1");//通过章配置找到副本地图配置
 		copy_list = CopyConfig.getCopyConfigList(sceneConfig.copy_group);//找到这一章的所有副本配置
 		int space = 0;
-		// After a pass, selected + 1 picks the next stage. That index must still be inside
-		// copy_list, or SetValue throws.
+		// After a pass, selected + 1 picks the next stage; after the last one it stays on the last.
 		if (Game.pass) {//通关
-			space = selected + 1;//下一张图
+			space = Mathf.Min(selected + 1, copy_list.Count - 1);//下一张图
 		}
 		for (int i = 0; i < grid.childCount; i++) {
 			grid.GetChild(i).gameObject.SetActive(false);

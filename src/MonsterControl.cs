@@ -34,6 +34,8 @@ public class MonsterControl : BaseControl {
 		}
 		hp=maxhp=attr.hp;
 		atk=attr.atk;
+		// The entrance is over: the body stands at its resting place, wherever a stopped rise left it.
+		transform.Find("body").localPosition=Vector3.zero;
 		GameObject banner_obj=Instantiate(Resources.Load("prefab/TitleBanner")) as GameObject;
 		banner_obj.name="Banner"+monsterid;
 		banner_obj.transform.parent=UIContainer.getInstance().transform;

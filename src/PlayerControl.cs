@@ -36,6 +36,7 @@ public class PlayerControl : BaseControl {
 		def=data.getDef();
 		crit=data.getCrit();
 		angry=data.getAngry();
+		updateHud();
 	}
 	
 	void updateHud(){

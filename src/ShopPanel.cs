@@ -520,7 +520,7 @@ public class ShopPanel : PanelBase
 	private void addBagItem(int index, Item item)
 	{
 		GameObject res = addGameObjectToParent(transform.Find("Bag/BagList"), "prefab/ui/BagItem", 
-       string.Format("Item{0:00}", index));
+       string.Format("Item{0:00}", index + 1));
 		res.AddComponent<ShopPanelAction>();
 
 		Schemas.ItemConfigItem cc = ItemConfig.getInstance().findByType((int)item.type);

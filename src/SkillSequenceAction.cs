@@ -24,6 +24,7 @@ public class SkillSequenceAction : MonoBehaviour {
 	protected bool chained=false;
 	protected float step_start;
 	protected int started;
+	protected List<Component> added=new List<Component>();
 	
 	public void enable(){
 		play();
@@ -92,7 +93,13 @@ public class SkillSequenceAction : MonoBehaviour {
 			return;
 		}
 		GameObject target=string.IsNullOrEmpty(atom.name) ? gameObject : GameObject.Find(atom.name);
+		// An atom component that an earlier use left behind (some never remove themselves) goes first.
+		Component old=target.GetComponent(type);
+		if(old!=null && !added.Contains(old)){
+			DestroyImmediate(old);
+		}
 		Component action=target.AddComponent(type);
+		added.Add(action);
 		foreach(KeyValuePair<string,object> p in atom.script_params){
 			FieldInfo field=type.GetField(p.Key);
 			field.SetValue(action,convert(p.Value,field.FieldType));

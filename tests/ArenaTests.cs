@@ -60,7 +60,10 @@ public class ArenaTests
             Assert.Contains("FIghtSttlementPanel/Myself/WinOrFail: sprite win", p.screen);
             Assert.Contains("FIghtSttlementPanel/Result: label \"1:0\"", p.screen);
             Assert.Contains("FIghtSttlementPanel/OtherSide/Name: label \"2P\"", p.screen);
-            p.run("wait 4", "wait 2", "wait 6");
+            p.run("wait 4", "wait 1");
+            Assert.Contains("Tips: sprite", p.screen);
+            Assert.DoesNotContain("NaN", p.screen);
+            p.run("wait 1", "wait 6");
             Assert.Equal(hero2.maxhp, hero2.hp);
             Assert.Equal(1, Arena.win1p);
             hero2.hp = 0;

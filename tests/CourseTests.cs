@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -50,17 +51,23 @@ public class CourseTests
     {
         using (Play p = Play.toCopy(2))
         {
-            p.killWave();
-            Play.hero.transform.position = new Vector3(9.5f, 0, 2);
-            p.run("wait 5");
-            p.untilFighting();
+            Action toBoss = () => { p.killWave(); Play.hero.transform.position = new Vector3(9.5f, 0, 2); p.run("wait 5"); p.untilFighting(); };
+            toBoss();
             Assert.Contains("audio damage_bg", p.screen);
+            Assert.Equal(0, Play.monsters[0].transform.Find("body").localPosition.y, 2);
             p.killWave();
             p.run("wait 11");
             Assert.True(p.open("GameOverPanel"));
             Assert.Contains("tongguan: sprite all_clear", p.screen);
             p.run("wait 4");
             Assert.Equal("LoginScene", Application.loadedLevelName);
+
+            p.run("wait 3", "key Return", "wait 2", "key Return", "wait 2", "key Return", "wait 3.5", "key RightArrow", "wait 1.5", "key RightArrow", "wait 1.5", "key Return", "wait 6.5");
+            toBoss();
+            p.killWave();
+            p.run("wait 6.5", "click UIContainer/CopyScorePanel/CloseBtn", "wait 3");
+            Assert.Equal("SelectCopyScene", Application.loadedLevelName);
+            Assert.Contains("NameLabel/Value: label \"魔王城\"", p.screen);
         }
     }
 

@@ -88,6 +88,13 @@ public class HeroTests
             p.run("key C", "wait 0.8");
             Assert.True(Play.hero.anim.IsPlaying("skill2"));
             Assert.Equal(60, Play.hero.mp);
+
+            for (int use = 0; use < 2; use++)
+            {
+                Play.hero.mp = 100;
+                p.run("wait 2", "key V", "wait 0.6");
+                Assert.True(GameObject.Find("CameraObject/Sy/sy").GetComponent<SpriteRenderer>().enabled);
+            }
         }
     }
 

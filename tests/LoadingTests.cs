@@ -185,8 +185,12 @@ public class LoadingTests
             Assert.Equal(0, back, 2);
             Assert.InRange(unturned, -15f, 1f);
             Assert.Contains("gui iTween works with C#", p.screen);
-            p.run("guiclick http://itween.pixelplacement.com");
-            Assert.Equal("http://itween.pixelplacement.com", Application.openedURL);
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try { p.run("guiclick http://itween.pixelplacement.com"); }
+            finally { Console.SetOut(console); }
+            Assert.Contains("open URL http://itween.pixelplacement.com", log.ToString());
         }
     }
 

@@ -11,7 +11,7 @@ public class MonsterTests
             Assert.Equal(2, Play.monsters.Length);
             Assert.True(Play.monsters[0].transform.Find("body").localPosition.y < 0);
             p.untilFighting();
-            Assert.Equal(0, Play.monsters[0].transform.Find("body").localPosition.y, 2);
+            foreach (MonsterControl m in Play.monsters) Assert.Equal(0, m.transform.Find("body").localPosition.y, 2);
             Assert.Null(GameObject.Find("_Npc/传送门").GetComponent<NpcControl>().enabled ? "shown" : null);
             p.killWave();
             Assert.True(GameObject.Find("_Npc/传送门").GetComponent<NpcControl>().enabled);

@@ -27,21 +27,23 @@ public class ShopTests
             p.run("key Return", "wait 0.5", "type UIContainer/ShopBuyCountPanel/Input 4", "click UIContainer/ShopBuyCountPanel/ConfirmButton", "wait 0.5");
             Assert.Equal(60, Bag.gold);
             Assert.Equal(4, Bag.findByType(ItemType.Mp).count);
-            Assert.Contains("Bag/BagList/Item01/Label: label \"x4\"", p.screen);
+            Assert.Contains("Bag/BagList/Item02/Label: label \"x4\"", p.screen);
             Assert.Contains("GoldLabel/Value: label \"60\"", p.screen);
+            p.run("click UIContainer/ShopPanel/Bag/BagList/Item02", "wait 0.5", "type UIContainer/ShopBuyCountPanel/Input 1", "click UIContainer/ShopBuyCountPanel/ConfirmButton", "wait 0.5");
+            Assert.Equal(5, Bag.findByType(ItemType.Mp).count);
 
             p.run("key Return", "wait 0.5", "type UIContainer/ShopBuyCountPanel/Input 7", "click UIContainer/ShopBuyCountPanel/ConfirmButton", "wait 0.5");
             Assert.Contains("金币不足，请充值", p.screen);
             p.run("click UIContainer/MessagePanel/ConfirmButton", "wait 0.5");
             Assert.Contains("TitleLabel/Grid/Flag3: label \"金币\", toggle on", p.screen);
-            Assert.Equal(4, Bag.findByType(ItemType.Mp).count);
+            Assert.Equal(5, Bag.findByType(ItemType.Mp).count);
 
             p.run("key Escape", "wait 0.5");
             Assert.True(p.open("ModePanel"));
             p.start();
             p.run("wait 3");
-            Assert.Equal(60, Bag.gold);
-            Assert.Equal(4, Bag.findByType(ItemType.Mp).count);
+            Assert.Equal(50, Bag.gold);
+            Assert.Equal(5, Bag.findByType(ItemType.Mp).count);
         }
     }
 

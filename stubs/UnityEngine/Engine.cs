@@ -559,14 +559,12 @@ namespace UnityEngine
     {
         public static string loadedLevelName { get; internal set; }
         public static bool runInBackground { get; set; }
-        /// <summary>The last address OpenURL was asked to open.</summary>
-        public static string openedURL { get; private set; }
         public static string dataPath { get { return Engine.dataPath; } }
         public static string streamingAssetsPath { get { return Path.Combine(Engine.assetsPath, "StreamingAssets"); } }
         public static string persistentDataPath { get { return Engine.persistentDataPath; } }
         public static void LoadLevel(string name) { Engine.pendingLevel = name; }
         public static void Quit() { Engine.quitRequested = true; }
-        public static void OpenURL(string url) { openedURL = url; }
+        public static void OpenURL(string url) { Console.WriteLine("open URL " + url); }
     }
 
     public static class Resources
