@@ -21,14 +21,11 @@ public class OggResource : Resource
     {
         if (base.implement())
         {
-            if (www.error == null)
-            {
-                parse(www.GetAudioClip(threeD));
+            parse(www.GetAudioClip(threeD));
 
-                foreach (onLoaded cb in onLoadeds)
-                {
-                    notifyLoaded(cb);
-                }
+            foreach (onLoaded cb in onLoadeds)
+            {
+                notifyLoaded(cb);
             }
 
             onLoadeds.Clear();

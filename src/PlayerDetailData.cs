@@ -20,7 +20,6 @@ public class PlayerDetailData
 	public void setVocation(int vocation) { this.vocation=vocation; }
 	public int getVocation() { return vocation; }
 	public void setLevel(int level) { this.level=level; }
-	public int getLevel() { return level; }
 	public void setHp(int hp) { this.hp=hp; }
 	public int getHp() { return hp; }
 	public void setMp(int mp) { this.mp=mp; }
@@ -28,13 +27,11 @@ public class PlayerDetailData
 	public void setAngry(int angry) { this.angry=angry; }
 	public int getAngry() { return angry; }
 	public void setHitRate(int hitRate) { this.hitRate=hitRate; }
-	public int getHitRate() { return hitRate; }
 	public void setAtk(int atk) { this.atk=atk; }
 	public int getAtk() { return atk; }
 	public void setCrit(int crit) { this.crit=crit; }
 	public int getCrit() { return crit; }
 	public void setDodge(int dodge) { this.dodge=dodge; }
-	public int getDodge() { return dodge; }
 	public void setDef(int def) { this.def=def; }
 	public int getDef() { return def; }
 }

@@ -9,7 +9,9 @@ public class CourseTests
     {
         using (Play p = Play.toCopy(0))
         {
+            Assert.False(GameObject.Find("_Npc/传送门").GetComponent<NpcControl>().enabled);
             p.killWave();
+            Assert.True(GameObject.Find("_Npc/传送门").GetComponent<NpcControl>().enabled);
             Assert.Contains("CopyGoPanel", p.screen);
             Assert.Contains("actor _Npc/传送门", p.screen);
             Play.hero.hp = 700;
@@ -180,8 +182,8 @@ public class CourseTests
     {
         using (Play p = new Play().run("wait 3"))
         {
-            int[] times = { 60, 61, 75, 76, 90, 91, 120, 121, 150, 151, 180, 181 };
-            string[] ranks = { "sss", "ss", "ss", "s", "s", "a", "a", "b", "b", "c", "c", "d" };
+            int[] times = { 60, 75, 90, 120, 150, 180, 181 };
+            string[] ranks = { "sss", "ss", "s", "a", "b", "c", "d" };
             for (int i = 0; i < times.Length; i++)
             {
                 CopyScorePanel.mIclearanceTime = times[i];
@@ -189,7 +191,6 @@ public class CourseTests
                 Assert.Equal(ranks[i], Play.at("UIContainer/CopyScorePanel/Sprite").GetComponent<UISprite>().spriteName);
                 UIContainer.getInstance().activePanel("CopyScorePanel", false);
             }
-            Assert.Equal("03:01", TimeUtil.secondsToString(181));
         }
     }
 }

@@ -117,24 +117,14 @@ public class HeroTests
             p.run("click UIContainer/HpPanel/Panel/Good/List/Item03", "wait 2");
             Assert.Equal(atk + 50, Play.hero.atk);
             Assert.Contains("Panel/BuffList/Buff/Label: label \"118秒\"", p.screen);
+            p.run("wait 117");
+            Assert.Equal(atk + 50, Play.hero.atk);
+            p.run("wait 2");
+            Assert.Equal(atk, Play.hero.atk);
+            Assert.DoesNotContain("BuffList/Buff", p.screen);
             p.start();
             p.run("wait 3");
             Assert.Equal(0, Bag.findByType(ItemType.Atk).count);
-        }
-    }
-
-    [Fact]
-    public void AttributeBuffIsUndoneWhenItEnds()
-    {
-        using (Play p = Play.toCopy(0, () => Bag.findByType(ItemType.Cri).count = 1))
-        {
-            Play.hero.def = 10000;
-            int crit = Play.hero.crit;
-            p.run("key Q", "wait 0.1", "key Q", "wait 0.1", "key RightShift", "wait 119");
-            Assert.Equal(crit + 20, Play.hero.crit);
-            p.run("wait 2");
-            Assert.Equal(crit, Play.hero.crit);
-            Assert.DoesNotContain("BuffList/Buff", p.screen);
         }
     }
 

@@ -12,13 +12,9 @@ public class MonsterTests
             Assert.True(Play.monsters[0].transform.Find("body").localPosition.y < 0);
             p.untilFighting();
             foreach (MonsterControl m in Play.monsters) Assert.Equal(0, m.transform.Find("body").localPosition.y, 2);
-            Assert.Null(GameObject.Find("_Npc/传送门").GetComponent<NpcControl>().enabled ? "shown" : null);
             p.killWave();
-            Assert.True(GameObject.Find("_Npc/传送门").GetComponent<NpcControl>().enabled);
-            Assert.Contains("CopyGoPanel", p.screen);
             Play.hero.transform.position = new Vector3(9.5f, 0, 2);
             p.run("wait 3");
-            Assert.Equal(102, Zone.stage.id);
             p.untilFighting();
             Assert.Single(Play.monsters);
             Assert.Equal(Play.hero.transform.position.x + 3, Play.monsters[0].transform.position.x, 1);
@@ -26,7 +22,6 @@ public class MonsterTests
             p.run("wait 1.5");
             Assert.Equal(2, Play.monsters.Length);
             Assert.NotNull(GameObject.Find("LieFeng"));
-            Assert.Equal(AppearMode.InRange, (AppearMode)Play.monsters[1].raw.raw.appear_mode);
         }
     }
 

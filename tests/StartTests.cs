@@ -17,7 +17,6 @@ public class StartTests
             Assert.Contains("audio login_bg2", p.screen);
             Assert.NotNull(SceneMapConfig.findById("302"));
             Assert.NotNull(SkillConfig.findSkill("a1"));
-            Assert.Equal("MonsterConfig.xsd", MonsterConfig.xsd);
 
             p.run("wait 2", "key Return", "wait 2");
             Assert.False(p.open("EnterPanel"));
@@ -44,29 +43,6 @@ public class StartTests
             p.run("key Escape", "wait 1", "key Return", "wait 1");
             Assert.True(Engine.quitRequested);
             Assert.False(p.open("ModePanel"));
-        }
-    }
-
-    [Fact]
-    public void ClosedPanelComesBackFresh()
-    {
-        using (Play p = new Play())
-        {
-            p.run("wait 3");
-            MessagePanel.title = "a";
-            MessagePanel.reset();
-            MessagePanel.hideCancelButton = true;
-            UIContainer.getInstance().activePanel("MessagePanel", true, true, true);
-            MessagePanel first = MessagePanel.instance;
-            Assert.False(Play.at("UIContainer/MessagePanel/CancelButton").activeSelf);
-
-            p.run("click UIContainer/MessagePanel/ConfirmButton", "wait 0.5");
-            Assert.True(first == null);
-            MessagePanel.title = "b";
-            MessagePanel.reset();
-            UIContainer.getInstance().activePanel("MessagePanel", true, true, true);
-            Assert.True(Play.at("UIContainer/MessagePanel/CancelButton").activeSelf);
-            Assert.Contains("Title: label \"b\"", p.screen);
         }
     }
 

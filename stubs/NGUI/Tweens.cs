@@ -57,12 +57,10 @@ public abstract class UITweener : MonoBehaviour
 public class TweenAlpha : UITweener
 {
     public float from = 1, to = 1;
-    public float value { get; private set; }
     protected override void OnUpdate(float factor)
     {
-        value = from + (to - from) * factor;
         UIWidget w = GetComponent<UIWidget>();
-        if (w != null) w.alpha = value;
+        if (w != null) w.alpha = from + (to - from) * factor;
     }
 }
 

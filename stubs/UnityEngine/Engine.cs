@@ -606,7 +606,7 @@ namespace UnityEngine
         public const int NeverSleep = -1;
     }
 
-    public enum FullScreenMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }
+    public enum FullScreenMovieControlMode { Hidden = 3 }
 
     public static class Handheld
     {

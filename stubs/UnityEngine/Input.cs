@@ -6,9 +6,9 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None, Return, Escape, Space, Home, RightShift, LeftShift,
+        Return, Escape, Space, Home, RightShift,
         UpArrow, DownArrow, LeftArrow, RightArrow,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        A, B, C, H, J, K, Q, S, V, W, X, Y, Z,
         JoystickButton0, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4,
         JoystickButton5, JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton13,
         JoystickButton14, Joystick4Button4, Joystick4Button5

@@ -1,6 +1,6 @@
 // Replacement for the iTween animation library, written from what the game's two samples call:
 // MoveBy and RotateBy move or turn an object by an amount (x, y, z; turns in revolutions) over
-// "time" seconds after "delay", with the named ease and loop type (none, loop, pingPong).
+// one second after "delay", with the named ease and loop type (loop, pingPong).
 using System;
 using System.Collections;
 using UnityEngine;
@@ -10,7 +10,7 @@ public class iTween : MonoBehaviour
     Vector3 amount, start;
     bool rotate;
     float time = 1, delay, began = -1;
-    string ease = "easeOutExpo", loop = "none";
+    string ease = "easeOutExpo", loop = "loop";
     bool backwards;
 
     public static Hashtable Hash(params object[] args)
@@ -28,7 +28,6 @@ public class iTween : MonoBehaviour
         iTween t = target.AddComponent<iTween>();
         t.rotate = rotate;
         t.amount = new Vector3(number(args, "x"), number(args, "y"), number(args, "z")) * (rotate ? 360 : 1);
-        if (args.ContainsKey("time")) t.time = number(args, "time");
         t.delay = number(args, "delay");
         if (args.ContainsKey("easeType")) t.ease = args["easeType"].ToString();
         if (args.ContainsKey("loopType")) t.loop = args["loopType"].ToString();
@@ -51,16 +50,13 @@ public class iTween : MonoBehaviour
         else transform.localPosition = v;
         if (t < 1) return;
         if (loop == "pingPong") backwards = !backwards;
-        if (loop == "none") Destroy(this);
-        else began = Time.time;
+        began = Time.time;
     }
 
     static float evaluate(string ease, float t)
     {
         switch (ease)
         {
-            case "linear":
-                return t;
             case "easeInOutExpo":
                 if (t <= 0 || t >= 1) return t;
                 return t < 0.5f ? Mathf.Pow(2, 20 * t - 10) / 2 : (2 - Mathf.Pow(2, -20 * t + 10)) / 2;
