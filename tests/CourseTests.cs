@@ -64,7 +64,7 @@ public class CourseTests
             p.run("wait 4");
             Assert.Equal("LoginScene", Application.loadedLevelName);
 
-            p.run("wait 3", "key Return", "wait 2", "key Return", "wait 2", "key Return", "wait 3.5", "key RightArrow", "wait 1.5", "key RightArrow", "wait 1.5", "key Return", "wait 6.5");
+            p.enterCopy(2);
             toBoss();
             p.killWave();
             p.run("wait 6.5", "click UIContainer/CopyScorePanel/CloseBtn", "wait 3");
@@ -99,7 +99,7 @@ public class CourseTests
             p.run("wait 3");
             Assert.Equal(10, Bag.gold);
 
-            p.run("key Return", "wait 2", "key Return", "wait 2", "key Return", "wait 3.5", "key Return", "wait 6.5");
+            p.enterCopy(0);
             Play.hero.hurt(Play.hero, 100000, false);
             p.run("wait 1.5", "key Escape", "wait 0.5");
             Assert.False(p.open("MessagePanel"));

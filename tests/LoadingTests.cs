@@ -57,21 +57,17 @@ public class LoadingTests
     {
         string zip = package();
         string tag = Guid.NewGuid().ToString("N");
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
         using (Play p = new Play().run("wait 3", "key Return", "wait 2", "key A", "wait 1"))
         {
             Engine.dataPath = zip;
             bool called = false;
-            Console.SetOut(log);
-            try
+            string log = Play.printed(() =>
             {
                 ResourceLoader.getInstance().addObjResource("nobox" + tag, "ui/nobox", (n, o) => called = true, 1, true);
                 p.run("wait 0.2");
-            }
-            finally { Console.SetOut(console); }
+            });
             Assert.False(called);
-            Assert.Contains("Load: nobox" + tag + ",error:", log.ToString());
+            Assert.Contains("Load: nobox" + tag + ",error:", log);
         }
         File.Delete(zip);
     }
@@ -172,12 +168,7 @@ public class LoadingTests
             Assert.NotEqual(place, Play.at("MoveCube").transform.position);
             Assert.NotEqual(turn, Play.at("RotateCube").transform.localRotation);
             Assert.Contains("gui iTween works with C#", p.screen);
-            TextWriter console = Console.Out;
-            StringWriter log = new StringWriter();
-            Console.SetOut(log);
-            try { p.run("guiclick http://itween.pixelplacement.com"); }
-            finally { Console.SetOut(console); }
-            Assert.Contains("open URL http://itween.pixelplacement.com", log.ToString());
+            Assert.Contains("open URL http://itween.pixelplacement.com", Play.printed(() => p.run("guiclick http://itween.pixelplacement.com")));
         }
     }
 }

@@ -35,12 +35,26 @@ public class Play : IDisposable
 
     /// <summary>From the title screen into the copy of that place in the list, one player, until
     /// the stage's opening is over and the joystick is there.</summary>
-    public static Play toCopy(int copy, System.Action beforeStage = null)
+    public static Play toCopy(int copy, System.Action beforeStage = null) { return new Play().enterCopy(copy, beforeStage); }
+
+    /// <summary>The same from the title screen of this game.</summary>
+    public Play enterCopy(int copy, System.Action beforeStage = null)
     {
-        Play p = new Play().run("wait 3", "key Return", "wait 2", "key Return", "wait 2", "key Return", "wait 3.5");
-        for (int i = 0; i < copy; i++) p.run("key RightArrow", "wait 1.5");
+        run("wait 3", "key Return", "wait 2", "key Return", "wait 2", "key Return", "wait 3.5");
+        for (int i = 0; i < copy; i++) run("key RightArrow", "wait 1.5");
         if (beforeStage != null) beforeStage();
-        return p.run("key Return", "wait 6.5");
+        return run("key Return", "wait 6.5");
+    }
+
+    /// <summary>What the program prints while the action runs.</summary>
+    public static string printed(System.Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
     }
 
     public static PlayerControl hero { get { return Game.playerObject.GetComponent<PlayerControl>(); } }

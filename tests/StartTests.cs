@@ -57,22 +57,19 @@ public class StartTests
             File.Copy(file, to);
         }
         File.Delete(Path.Combine(copy, "StreamingAssets", "map", "102.xml"));
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
+        string log;
         try
         {
             Engine.reset(copy, copy);
-            Console.SetOut(log);
-            TollgateConfig.loadFromLocal();
-            SceneMapConfig.scenes.Clear();
-            SceneMapConfig.loadFromLocal();
+            log = Play.printed(() =>
+            {
+                TollgateConfig.loadFromLocal();
+                SceneMapConfig.scenes.Clear();
+                SceneMapConfig.loadFromLocal();
+            });
         }
-        finally
-        {
-            Console.SetOut(console);
-            Directory.Delete(copy, true);
-        }
-        Assert.Contains("102.xml", log.ToString());
+        finally { Directory.Delete(copy, true); }
+        Assert.Contains("102.xml", log);
         Assert.Null(SceneMapConfig.findById("102"));
         Assert.NotNull(SceneMapConfig.findById("201"));
     }
