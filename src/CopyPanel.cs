@@ -128,6 +128,10 @@ public class CopyPanel : PanelBase {
 	}
 
 	public void enter () {
+		// A press while the entry is pending changes nothing.
+		if (IsInvoking("actionEnter")) {
+			return;
+		}
 		Transform grid = transform.Find("Grid");
 		TweenAlpha alpha = grid.Find((selected + 1).ToString()).gameObject.AddComponent<TweenAlpha>();
 		alpha.from = 1f;
@@ -135,8 +139,7 @@ public class CopyPanel : PanelBase {
 		alpha.duration = 0.2f;
 		alpha.style = UITweener.Style.PingPong;
 		alpha.enabled = true;
-		// The 1.5 s delay lets the pulse play before the scene loads; a second click within that
-		// window schedules a second load.
+		// The 1.5 s delay lets the pulse play before the scene loads.
 		Invoke ("actionEnter", 1.5f);
 	}
 

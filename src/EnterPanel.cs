@@ -47,7 +47,8 @@ public class EnterPanel : PanelBase {
 			Game.exitGame();
 		}else if(Game.isSelectKeyUp()){
 			SoundManager.getInstance().play(UIContainer.getInstance().gameObject,"ui_confirm",false,false,false);
-			// The 1s delay lets the confirm sound play out first.
+			// The 1s delay lets the confirm sound play out first; no second press is read meanwhile.
+			need_input=false;
 			Invoke("enter",1);
 		}
 	}

@@ -50,11 +50,17 @@ public class EquipMenuPanel : PanelBase
 			setLabelText("Grid/Option01/Label", "装备");
 		}
 		
-		// Only config type 3 can be upgraded; others get a greyed, unclickable option.
+		// Only config type 3 can be upgraded; others get a greyed, unclickable option, and type 3
+		// gets it back.
 		if(config.type != 3)
 		{
 			this.transform.Find("Grid/Option02/Label").GetComponent<UILabel>().color = Color.gray;
 			this.transform.Find("Grid/Option02").collider.enabled = false;
+		}
+		else
+		{
+			this.transform.Find("Grid/Option02/Label").GetComponent<UILabel>().color = Color.white;
+			this.transform.Find("Grid/Option02").collider.enabled = true;
 		}
 	}
 	

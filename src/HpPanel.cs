@@ -46,10 +46,10 @@ public class HpPanel : PanelBase
 	// Update is called once per frame
 	void Update () 
 	{
-		// Waits until a player object exists, so the bars are not filled before a player spawns.
+		// Waits until player 1's object exists, so the bars are not filled before a player spawns.
 		if(!this.inited)
 		{
-			if(Game.playerObject != null || Game.player2Object != null)
+			if(Game.playerObject != null)
 			{
 				this.updateOwnerHp();
 
@@ -137,7 +137,7 @@ public class HpPanel : PanelBase
 		
 		// The target panel starts hidden and is shown only by updateTargetHp once a live target
 		// exists.
-		GameObject.Find("Panel3").gameObject.SetActive(false);
+		this.transform.Find("Panel3").gameObject.SetActive(false);
 		
 		updatePlayersSelectedCount();
 		
@@ -269,9 +269,8 @@ public class HpPanel : PanelBase
 			if(furySprite.fillAmount >= 1)
 			{
 				furySprite.transform.GetComponent<TweenColor>().enabled = true;
-				// With player 2 present, player 2's full rage shows the right tip only if a
-				// low-health flag is already set.
-				tipsLeft = haveP2Tips;
+				// Player 2's full rage shows the right tip as player 1's does.
+				tipsLeft = true;
 			}
 			else
 			{
@@ -399,7 +398,8 @@ public class HpPanel : PanelBase
 	{
 		this.transform.Find("Tips/RtLabel").gameObject.SetActive(false);
 		this.transform.Find("Tips/LtLabel").gameObject.SetActive(true);
-		// Each call schedules another close, so an earlier Invoke can hide a tip shown later.
+		// A close still scheduled by an earlier call is dropped, so it cannot hide this tip early.
+		CancelInvoke("actionCloseTipsLtLabel");
 		Invoke("actionCloseTipsLtLabel", duration);
 	}
 	
@@ -412,6 +412,7 @@ public class HpPanel : PanelBase
 	{
 		this.transform.Find("Tips/LtLabel").gameObject.SetActive(false);
 		this.transform.Find("Tips/RtLabel").gameObject.SetActive(true);
+		CancelInvoke("actionCloseTipsRtLabel");
 		Invoke("actionCloseTipsRtLabel", duration);
 	}
 	

@@ -46,7 +46,7 @@ public class ModePanel : PanelBase {
 	// Update is called once per frame
 	void Update () {
 		// Cleared by actionEnter so keys pressed during the exit animation cannot select or enter
-		// again.
+		// again; set again when the panel opens.
 		if(!need_input){
 			return;
 		}
@@ -80,6 +80,7 @@ public class ModePanel : PanelBase {
 	public override void activePanel(){
 		base.activePanel();
 		current_mode=0;
+		need_input=true;
 		// Gold is reset each time the panel opens.
 		Zone.gold=0;
 		// When Game.pass is set, the mode is applied straight away; select(0) still runs after

@@ -52,9 +52,15 @@ public class QiangHuaPanel : PanelBase
         setLabelText(this.transform, "Panel1/Level/Value", equip.qianghua.ToString());
         setLabelText(this.transform, "Panel1/Attribute/Value", "+" + Bag.computeAtkValue(equip.qianghua));
         
-		// Level 10 is the cap; the next-level preview and the upgrade controls are hidden there.
+		// Level 10 is the cap; the next-level preview and the upgrade controls are hidden there and
+		// shown again below it.
 		if(equip.qianghua < 10)
 		{
+			this.transform.Find("Panel2").gameObject.SetActive(true);
+			this.transform.Find("QiangHuaButton").gameObject.SetActive(true);
+			this.transform.Find("GoldLabel").gameObject.SetActive(true);
+			this.transform.Find("Sprite").gameObject.SetActive(true);
+			this.transform.Find("Ratio").gameObject.SetActive(true);
 	        setLabelText(this.transform, "Panel2/Level/Value", (equip.qianghua + 1).ToString());
 	        setLabelText(this.transform, "Panel2/Attribute/Value", "+" + Bag.computeAtkValue(equip.qianghua + 1));
 	        // Needs qianghua from 1 to 9, the range that fits these nine-entry tables.

@@ -22,9 +22,12 @@ public class RoundPanel : PanelBase {
 		isModel=false;
 		isPersisten=false;
 		setLabelText("Label","A"+round+"B");
-		// A new TweenAlpha is added each time the panel opens; fadeOut takes the first one it
-		// finds.
-		TweenAlpha alpha=transform.Find("Label").gameObject.AddComponent<TweenAlpha>();
+		// The label's TweenAlpha is added on the first opening and reused after that, as fadeOut
+		// does.
+		TweenAlpha alpha=transform.Find("Label").GetComponent<TweenAlpha>();
+		if(alpha==null){
+			alpha=transform.Find("Label").gameObject.AddComponent<TweenAlpha>();
+		}
 		alpha.from=0;
 		alpha.to=1;
 		alpha.duration=1;

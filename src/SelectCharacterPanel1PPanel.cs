@@ -270,8 +270,9 @@ public class SelectCharacterPanel1PPanel : MonoBehaviour {
 	
 	protected  IEnumerator actionEnter()
 	{
-		// Input stops here so no key can start a second entry.
+		// Input and the countdown stop here so neither can start a second entry.
 		need_input = false;
+		CancelInvoke("actionCounter");
 		
 		Transform player  = GameObject.Find("Model").transform.Find("Player");
 		

@@ -259,6 +259,9 @@ public class SelectCharacterPanel2PPanel : MonoBehaviour {
 	/// effect, then after 1.5 s loads the scene for the chosen mode.
 	/// </summary>
 	IEnumerator actionEnter () {
+		// The countdown and the keys stop here, so nothing starts a second entry.
+		CancelInvoke();
+		enabled = false;
 		Transform player = GameObject.Find ("Model1").transform.Find ("Player");
 		Transform player2 = GameObject.Find ("Model2").transform.Find ("Player");
 		if (player != null) {

@@ -56,6 +56,9 @@ public class ShopPanel : PanelBase
 
 		if (!need_input)
 			return;
+		// The selection stays put while a box that buys or equips it is open.
+		if (MessagePanel.instance != null || ShopBuyCountPanel.instance != null || EquipMenuPanel.instance != null)
+			return;
 		
 		if (MessagePanel.instance == null) {
 			bool isAnyL1KeyDown = Game.isAnyL1KeyDown();
@@ -75,8 +78,10 @@ public class ShopPanel : PanelBase
 
 		if (Game.isLeftArrow())  {
 			index--;
-			if (index < 0)
+			if (index < 0) {
 				index = transform.Find("ShopPanel/Panel/ShopList").childCount - 1;
+				page = Mathf.Max(0, index / 3 - 1);
+			}
 			updateShopItemSelected();
 		} else if (Game.isRightArrow())  {
 			index++;
@@ -171,6 +176,7 @@ public class ShopPanel : PanelBase
 
 		type = 0;
 		index = 0;
+		page = 0;
 
 		initPanel();
 	}

@@ -61,12 +61,11 @@ public class StartupPanel : PanelBase
     public override void deactivePanel()
     {
         base.deactivePanel();
-        // The effect is found by its global name "vs", so any other object with that name may be
-        // destroyed instead.
-        GameObject vs = GameObject.Find("vs");
+        // The effect is the "vs" object under the panel's own "vs" container.
+        Transform vs = transform.Find("vs/vs");
         if (vs != null)
         {
-            GameObject.Destroy(vs);
+            GameObject.Destroy(vs.gameObject);
         }
     }
 }

@@ -24,7 +24,8 @@ public class ShopTests
             p.run("type UIContainer/ShopBuyCountPanel/Input ", "type UIContainer/ShopBuyCountPanel/Input 4");
             p.run("click UIContainer/ShopBuyCountPanel/CancelButton", "wait 0.5");
             Assert.Equal(100, Bag.gold);
-            p.run("key Return", "wait 0.5", "type UIContainer/ShopBuyCountPanel/Input 4", "click UIContainer/ShopBuyCountPanel/ConfirmButton", "wait 0.5");
+            p.run("key Return", "wait 0.5", "type UIContainer/ShopBuyCountPanel/Input 4", "key RightArrow", "wait 0.3",
+                "click UIContainer/ShopBuyCountPanel/ConfirmButton", "wait 0.5");
             Assert.Equal(60, Bag.gold);
             Assert.Equal(4, Bag.findByType(ItemType.Mp).count);
             Assert.Contains("Bag/BagList/Item02/Label: label \"x4\"", p.screen);
