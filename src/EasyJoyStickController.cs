@@ -22,6 +22,11 @@ public class EasyJoyStickController : MonoBehaviour {
 		instance = this;
 	}
 	
+	private void OnDestroy() {
+		EasyJoystick.On_JoystickMove -= OnJoystickMove;
+		EasyJoystick.On_JoystickMoveEnd -= OnJoystickMoveEnd;
+	}
+	
 	/// <summary>
 	/// Greys out any skill button whose first step costs more mana than the hero has; buttons are
 	/// checked in the order A, B, C, D.

@@ -591,19 +591,19 @@ public class InputPad : MonoBehaviour
 
         usedTicketMap[key] = Time.time;
 
-        float added_publicCD = 0.0f;
+        // The first continuous step's public cooldown holds whatever that step costs.
+        float added_publicCD = config.continuousSkill != null ? config.continuousSkill[0].publicCd / 1000.0f : 0.0f;
 
-        // When both lists are present, mana is charged for each first step, and the hurt-trigger
-        // public cooldown replaces the continuous one.
+        // When both lists are present, mana is charged for each first step once the hero has
+        // enough for both, and the hurt-trigger public cooldown replaces the continuous one.
         if (config.continuousSkill != null && config.continuousSkill[0].mp > 0)
         {
-            if (cntl.mp < config.continuousSkill[0].mp)
+            if (cntl.mp < config.continuousSkill[0].mp + (config.hurtTriggerSkill != null ? config.hurtTriggerSkill[0].mp : 0))
             {
                 return;
             }
 
             cntl.changeMp(-config.continuousSkill[0].mp);
-            added_publicCD = config.continuousSkill[0].publicCd / 1000.0f;
         }
 
         if (config.hurtTriggerSkill != null && config.hurtTriggerSkill[0].mp > 0)

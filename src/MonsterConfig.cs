@@ -53,7 +53,7 @@ public class MonsterConfig{
         XmlWriter writer = XmlWriter.Create(stream, settings);
         XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
         ns.Add("xsd", xsd);
-        ns.Add("xsi","http://www.w3.org/2001/XMLSchema");
+        ns.Add("xsi","http://www.w3.org/2001/XMLSchema-instance");
         XmlSerializer ser = new XmlSerializer(typeof(Schemas.MonsterConfig));
         ser.Serialize(writer,MonsterConfig.config,ns);
         writer.Close();stream.Close();

@@ -71,7 +71,7 @@ public class NpcConfig
 		// Declares the xsd and xsi prefixes on the root element of the written file.
 		XmlSerializerNamespaces namespaces=new XmlSerializerNamespaces(new XmlQualifiedName[]{
 									new XmlQualifiedName("xsd",NpcConfig.xsd),
-									new XmlQualifiedName("xsi","http://www.w3.org/2001/XMLSchema")
+									new XmlQualifiedName("xsi","http://www.w3.org/2001/XMLSchema-instance")
 							});
 		
 		Type type=typeof(Schemas.NpcConfig);		

@@ -113,7 +113,8 @@ public class ResourceLoader
     }
 
     /// <summary>
-    /// Call once per frame until it returns true. loaded.Add throws if a name finished twice.
+    /// Call once per frame until it returns true. A name that finishes again replaces its loaded
+    /// entry.
     /// </summary>
     public bool loadAll()
     {
@@ -133,7 +134,7 @@ public class ResourceLoader
         List<Resource> to_preloads = resources.FindAll(x => x.status == ResourceStatus.RS_LOADED);
         foreach (Resource res in to_preloads)
         {
-            loaded.Add(res.name, res);
+            loaded[res.name] = res;
             // Resources are added to loaded before implement, so the callbacks can already find
             // them with getResource.
             res.implement();

@@ -46,8 +46,8 @@ public class RotateByAction : MonoBehaviour
 		
 		if(time_percent==1){
 			enabled=false;
-			// A y angle within 0.1 of zero is snapped to exactly 0.
-			if(Mathf.Abs(transform.eulerAngles.y)<=0.1f){
+			// A y angle within 0.1 of zero, on either side of it, is snapped to exactly 0.
+			if(Mathf.Abs(transform.eulerAngles.y)<=0.1f||transform.eulerAngles.y>=359.9f){
 				transform.eulerAngles=new Vector3(transform.eulerAngles.x,0,transform.eulerAngles.z);
 			}
 			if(auto_destroyed){

@@ -34,14 +34,17 @@ public class SlowDownAction : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The slowdown lasts three end-of-frame waits. Afterwards timeScale is set to 1.15, not 1, and
-	/// the object is destroyed.
+	/// The slowdown lasts three end-of-frame waits, and then until duration seconds of real time have
+	/// passed. Afterwards timeScale is set to 1.15, not 1, and the object is destroyed.
 	/// </summary>
 	IEnumerator action(){
 		Time.timeScale=speed;
 		yield return new WaitForEndOfFrame();
 		yield return new WaitForEndOfFrame();			
 		yield return new WaitForEndOfFrame();
+		while(Time.realtimeSinceStartup<end_ticket){
+			yield return null;
+		}
 		Time.timeScale=1.15f;
 		DestroyImmediate(gameObject);
 	}

@@ -308,13 +308,13 @@ public class Zone : MonoBehaviour
                     EasyJoyStickController.instance.gameObject.SetActive(false);
                     //记录数据
                     Game.pass = true;
-					// The history is written here, but the callback below reads the same history
-					// to decide whether a new zone was opened.
+					// Whether this is the first clearance is read before the history is written.
+					bool first_clear = CopyConfig.findCopyHistoryInfo (tollgate.id) == null;
 					CopyConfig.updateCopyHistoryInfo(tollgate.id,3);
                     Config.saveFile ();
                     CopyResultPanel.win = true;
                     CopyResultPanel.delegateFinish = () => {
-                        if (CopyConfig.findCopyHistoryInfo (tollgate.id) == null) {
+                        if (first_clear) {
                             Game.openNewZone = true;
                             CopyConfigCopy zone = CopyConfig.findById (tollgate.id);
                             if (zone.next_copy == 0) {
@@ -381,9 +381,8 @@ public class Zone : MonoBehaviour
                     // 1's position is tested.
                     Rect rect = new Rect (info.raw.x - info.raw.appear_mode_in_range_x / 2, info.raw.z - info.raw.appear_mode_in_range_z / 2
                         , info.raw.appear_mode_in_range_x, info.raw.appear_mode_in_range_z);
-                    // InRange reads Game.playerObject without a null check, so this case needs
-                    // player 1 to exist while it is queued.
-                    if (rect.Contains (new Vector2 (Game.playerObject.transform.position.x, Game.playerObject.transform.position.z))) {
+                    // While player 1 is gone, the entry waits.
+                    if (Game.playerObject != null && rect.Contains (new Vector2 (Game.playerObject.transform.position.x, Game.playerObject.transform.position.z))) {
                         StartCoroutine (actionAppearInRange (info));
                         monsters.Remove (info);
                         i--;
@@ -411,7 +410,7 @@ public class Zone : MonoBehaviour
         }
 
         //主角死亡则判断是否花钱复活
-        if (Game.playerType == GamePlayerType.P1 && Game.playerObject.GetComponent<BaseControl> ().hp <= 0) {
+        if (Game.playerType == GamePlayerType.P1 && Game.playerObject != null && Game.playerObject.GetComponent<BaseControl> ().hp <= 0) {
             CopyResultPanel.win = false;
 			//在不是无限模式的话，检查
             if (Game.gameMode != GameModeType.Endless) {
@@ -922,7 +921,7 @@ public class Zone : MonoBehaviour
         }
         
 		//判断复活
-        if (Game.playerType == GamePlayerType.P2 && Bag.gold > 30) {
+        if (Game.playerType == GamePlayerType.P2 && Bag.gold >= 30) {
             if (Game.playerObject != null && Game.playerObject.GetComponent<BaseControl> ().hp <= 0 && Input.GetKeyUp (KeyCode.Return)) {
                 Bag.gold -= 30;
                 Config.saveFile ();
@@ -938,9 +937,9 @@ public class Zone : MonoBehaviour
 
                 processCamera ();
             }
-            // Both blocks can run in the same frame. Each one takes 30 gold, so the balance can go
-            // below 30 after the second, because the gold condition is checked only once above.
-            if (Game.player2Object != null && Game.player2Object.GetComponent<BaseControl> ().hp <= 0 && Input.GetKeyUp (KeyCode.Space)) {
+            // Both blocks can run in the same frame, each taking 30 gold, so the second checks the
+            // gold again.
+            if (Game.player2Object != null && Game.player2Object.GetComponent<BaseControl> ().hp <= 0 && Input.GetKeyUp (KeyCode.Space) && Bag.gold >= 30) {
                 //消耗30个金币
                 Bag.gold -= 30;
                 Config.saveFile ();

@@ -155,7 +155,8 @@ public class CourseTests
     [Fact]
     public void TwoHeroesReviveEachOtherOrBothFall()
     {
-        using (Play p = new Play().run("wait 3", "key Return", "wait 2", "key Return", "wait 2", "key A", "wait 1", "key Return", "wait 2", "wait 3.5", "key Return", "wait 6.5"))
+        string[] enter2P = { "wait 3", "key Return", "wait 2", "key Return", "wait 2", "key A", "wait 1", "key Return", "wait 5.5", "key Return", "wait 6.5" };
+        using (Play p = new Play().run(enter2P))
         {
             Assert.NotNull(Game.player2Object);
             Assert.NotNull(Camera.main.transform.parent.GetComponent<Watch2PlayersBehaviour>());
@@ -174,6 +175,15 @@ public class CourseTests
             Assert.Contains("Join/Counter: label \"", p.screen);
             p.run("wait 10");
             Assert.Equal("LoginScene", Application.loadedLevelName);
+
+            p.run(enter2P);
+            Bag.gold = 31;
+            Play.hero.hurt(Play.hero, 100000, false);
+            Game.player2Object.GetComponent<PlayerControl>().hurt(Play.hero, 100000, false);
+            p.run("wait 2", "key Space", "wait 10");
+            Assert.True(Game.playerObject == null);
+            Assert.Equal("MainScene", Application.loadedLevelName);
+            Assert.Equal(0, Engine.exceptions);
         }
     }
 

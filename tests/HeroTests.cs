@@ -83,6 +83,12 @@ public class HeroTests
             Assert.Null(Play.hero.GetComponent<SkillSequenceAction>());
 
             Play.hero.mp = 100;
+            p.run("key Z", "wait 0.1", "key X", "wait 0.05");
+            Assert.Equal(100, Play.hero.mp);
+            p.run("wait 3");
+            Assert.Equal(80, Play.hero.mp);
+
+            Play.hero.mp = 100;
             p.run("key Z", "key Z", "wait 0.45");
             Assert.True(Play.hero.anim.IsPlaying("attack2"));
             p.run("key C", "wait 0.8");
