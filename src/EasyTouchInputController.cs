@@ -25,6 +25,12 @@ public class EasyTouchInputController : MonoBehaviour
 	
 	void OnDown () 
     {
+        // Presses are ignored while player 1's object is gone.
+        if (Game.playerObject == null)
+        {
+            return;
+        }
+
         // The pad is looked up on the first press only, so a replaced player object keeps the old
         // reference.
         if (pad == null)

@@ -180,7 +180,7 @@ public class CourseTests
             Bag.gold = 31;
             Play.hero.hurt(Play.hero, 100000, false);
             Game.player2Object.GetComponent<PlayerControl>().hurt(Play.hero, 100000, false);
-            p.run("wait 2", "key Space", "wait 10");
+            p.run("wait 2", "key Space", "wait 10", "button A down", "button A up");
             Assert.True(Game.playerObject == null);
             Assert.Equal("MainScene", Application.loadedLevelName);
             Assert.Equal(0, Engine.exceptions);
