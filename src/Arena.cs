@@ -217,13 +217,13 @@ public class Arena : MonoBehaviour {
             Game.playerObject = player;
             player.SetActive(true);
             Bag.equipFace(pc);
-            ResourceHelper.Instantiate("effect/jiaodiguangquan", "effect/jiaodiguangquan", (string name, Object jt_res) => {
-                GameObject jt = Object.Instantiate(jt_res) as GameObject;
-                jt.transform.parent = player.transform;
-                jt.transform.localScale = (jt_res as GameObject).transform.localScale;
-                jt.transform.localPosition = new Vector3(0f, 0f, 0f);
-                jt.transform.localEulerAngles = (jt_res as GameObject).transform.localEulerAngles;
-                jt.renderer.material.SetColor("_TintColor", Color.red);
+            ResourceHelper.Instantiate("effect/jiaodiguangquan", "effect/jiaodiguangquan", (string name, Object round_res) => {
+                GameObject round = Object.Instantiate(round_res) as GameObject;
+                round.transform.parent = player.transform;
+                round.transform.localScale = (round_res as GameObject).transform.localScale;
+                round.transform.localPosition = new Vector3(0f, 0f, 0f);
+                round.transform.localEulerAngles = (round_res as GameObject).transform.localEulerAngles;
+                round.renderer.material.SetColor("_TintColor", Color.red);
             }, true);
         }, true);
 
@@ -249,13 +249,13 @@ public class Arena : MonoBehaviour {
             pc.changeOriToLeft();         
             Bag.equipFace(pc);
 
-            ResourceHelper.Instantiate("effect/jiaodiguangquan", "effect/jiaodiguangquan", (string name, Object jt_res) => {
-                GameObject jt = Object.Instantiate(jt_res) as GameObject;
-                jt.transform.parent = player.transform;
-                jt.transform.localScale = (jt_res as GameObject).transform.localScale;
-                jt.transform.localPosition = new Vector3(0f, 0f, 0f);
-                jt.transform.localEulerAngles = (jt_res as GameObject).transform.localEulerAngles;
-                jt.renderer.material.SetColor("_TintColor", Color.blue);
+            ResourceHelper.Instantiate("effect/jiaodiguangquan", "effect/jiaodiguangquan", (string name, Object round_res) => {
+                GameObject round = Object.Instantiate(round_res) as GameObject;
+                round.transform.parent = player.transform;
+                round.transform.localScale = (round_res as GameObject).transform.localScale;
+                round.transform.localPosition = new Vector3(0f, 0f, 0f);
+                round.transform.localEulerAngles = (round_res as GameObject).transform.localEulerAngles;
+                round.renderer.material.SetColor("_TintColor", Color.blue);
             }, true);
 
             // The hp panel is refreshed only here, inside player 2's callback.

@@ -49,10 +49,10 @@ public class CopyPanel : PanelBase {
 	}
 
 	public void select (int sel) {
-		Transform id = transform.Find ("Grid");
+		Transform grid = transform.Find ("Grid");
 		// Hides the previously selected grid cell. Grid children are named from 1, so cell name =
 		// index + 1.
-		id.Find ((selected + 1).ToString()).gameObject.SetActive (false);
+		grid.Find ((selected + 1).ToString()).gameObject.SetActive (false);
 		selected = sel;
 		StartCoroutine (actionSelect ());
 	}
@@ -90,15 +90,15 @@ public class CopyPanel : PanelBase {
 		Transform grid = transform.Find ("Grid");
 		SceneConfigScene sceneConfig = SceneConfig.findById("1");//通过章配置找到副本地图配置
 		copy_list = CopyConfig.getCopyConfigList(sceneConfig.copy_group);//找到这一章的所有副本配置
-		int space = 0;
+		int sel = 0;
 		// After a pass, selected + 1 picks the next stage; after the last one it stays on the last.
 		if (Game.pass) {//通关
-			space = Mathf.Min(selected + 1, copy_list.Count - 1);//下一张图
+			sel = Mathf.Min(selected + 1, copy_list.Count - 1);//下一张图
 		}
 		for (int i = 0; i < grid.childCount; i++) {
 			grid.GetChild(i).gameObject.SetActive(false);
 		}
-		select (space);
+		select (sel);
 		
 	}
 

@@ -49,39 +49,39 @@ public class CopyScorePanel : PanelBase {
 		
 		string clearanceTime = TimeUtil.secondsToString (mIclearanceTime);
 		setLabelText("ScroeInfo/ClearanceTime/Value", clearanceTime);
-		string isspriName = "c";
+		string rank = "c";
 		
 		int gold = 0;
 		// Bands in seconds are inclusive: at most 60 is sss/50, 75 ss/35, 90 s/25, 120 a/20, 150
 		// b/15, 180 c/10, otherwise d/5. E.g. 100 s gives a, 20 gold.
 		if(60 >= mIclearanceTime){
-			isspriName = "sss";
+			rank = "sss";
 			gold = 50;
 				
 		}else if (75 >= mIclearanceTime){
-			isspriName = "ss";
+			rank = "ss";
 			gold = 35;
 				
 		}else if (90 >= mIclearanceTime){
-			isspriName = "s";
+			rank = "s";
 			gold = 25;
 				
 		}else if (120 >= mIclearanceTime){
-			isspriName = "a";
+			rank = "a";
 			gold = 20;	
 		}else if (150 >= mIclearanceTime){
-			isspriName = "b";
+			rank = "b";
 			gold = 15;
 				
 		}else if (180 >= mIclearanceTime){
-			isspriName = "c";
+			rank = "c";
 			gold = 10;
 				
 		}else {
-			isspriName = "d";
+			rank = "d";
 			gold = 5;	
 		}
-		setSpriteName("Sprite", isspriName);
+		setSpriteName("Sprite", rank);
 		// The reward is shown beside the zone gold only; it is not added to the bag here.
 		setLabelText("ScroeInfo/Gold/Value", Zone.gold.ToString()+"   副本奖励:"+gold);
 			

@@ -123,9 +123,9 @@ public class EnterPanel : PanelBase {
 			ts.enabled=true;
 			ts.callWhenFinished="finishSparkle";
 			ts.eventReceiver=gameObject;
-			DelayDestroyObjectAction dsd=logo.AddComponent<DelayDestroyObjectAction>();
-			dsd.duration=1;
-			dsd.enable();
+			DelayDestroyObjectAction delayDestroy=logo.AddComponent<DelayDestroyObjectAction>();
+			delayDestroy.duration=1;
+			delayDestroy.enable();
 			SpriteAlphaAction alpha=logo.transform.Find("fire/LOGO").gameObject.AddComponent<SpriteAlphaAction>();
 			alpha.to=0;
 			alpha.duration=1;

@@ -198,13 +198,13 @@ public class HpPanel : PanelBase
 		UISprite furySprite = this.transform.Find("Panel/Damage").GetComponent<UISprite>();
 		// Rage runs from 0 to 100, so 50 fills half the sprite.
 		furySprite.fillAmount = owner.angry / 100f;
-		bool tipsLeft = false;
-		bool haveP2Tips = false;
+		bool rageTips = false;
+		bool lowHpTips = false;
 		
 		if(furySprite.fillAmount >= 1)
 		{
 			furySprite.transform.GetComponent<TweenColor>().enabled = true;
-			tipsLeft	= true;
+			rageTips	= true;
 		}
 		else
 		{
@@ -245,7 +245,7 @@ public class HpPanel : PanelBase
 		// Strictly below 10% rounded up, e.g. maxhp 95 needs hp under 10.
 		if(owner.hp < Mathf.CeilToInt(owner.maxhp * 0.1f))
 		{
-			haveP2Tips = true;
+			lowHpTips = true;
 		}
 		
 		this.transform.Find("Panel/Angry").gameObject.SetActive(owner.angry >= 100);
@@ -270,7 +270,7 @@ public class HpPanel : PanelBase
 			{
 				furySprite.transform.GetComponent<TweenColor>().enabled = true;
 				// Player 2's full rage shows the right tip as player 1's does.
-				tipsLeft = true;
+				rageTips = true;
 			}
 			else
 			{
@@ -310,15 +310,15 @@ public class HpPanel : PanelBase
 			
 			if(owner.hp < Mathf.CeilToInt(owner.maxhp * 0.1f))
 			{
-				haveP2Tips = true;
+				lowHpTips = true;
 			}
 		}
 		
-		if(haveP2Tips)
+		if(lowHpTips)
 		{
 			activeTipsLtLabel(3.0f);
 		}
-		else  if(tipsLeft)
+		else  if(rageTips)
 		{
 			activeTipsRtLabel(3.0f);
 		}
@@ -520,24 +520,24 @@ public class HpPanel : PanelBase
 		{
 			buffList = this.transform.Find("Panel2/BuffList");
 		}
-		GameObject beffInstance = addGameObjectToParent(buffList, "Panel/BuffItem", "Buff");
+		GameObject buffInstance = addGameObjectToParent(buffList, "Panel/BuffItem", "Buff");
 		switch(buf.type)
 		{
 		case ItemType.Atk:
-			setSpriteName(beffInstance.transform, "Panel/Icon", "03");
+			setSpriteName(buffInstance.transform, "Panel/Icon", "03");
 			break;
 		case ItemType.Defend:
-			setSpriteName(beffInstance.transform, "Panel/Icon", "04");
+			setSpriteName(buffInstance.transform, "Panel/Icon", "04");
 			break;
 		case ItemType.Cri:
-			setSpriteName(beffInstance.transform, "Panel/Icon", "05");
+			setSpriteName(buffInstance.transform, "Panel/Icon", "05");
 			break;
 		case ItemType.Angry:
-			setSpriteName(beffInstance.transform, "Panel/Icon", "06");
+			setSpriteName(buffInstance.transform, "Panel/Icon", "06");
 			break;
 		}
 		
-		HpPanelBuffAction action = beffInstance.AddComponent<HpPanelBuffAction>();
+		HpPanelBuffAction action = buffInstance.AddComponent<HpPanelBuffAction>();
 		action.buff = buf;
 		action.idx = idx;
 		

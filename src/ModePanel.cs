@@ -187,13 +187,13 @@ public class ModePanel : PanelBase {
 		scale1.callWhenFinished="finish";
 		scale1.eventReceiver=gameObject;
 		
-		TweenAlpha scale2=mode.GetComponent<TweenAlpha>();
-		scale2.from=0;
-		scale2.to=1;
-		scale2.duration=0.6f;
-		scale2.style=UITweener.Style.Once;
-		scale2.ResetToBeginning();
-		scale2.enabled=true;
+		TweenAlpha alpha=mode.GetComponent<TweenAlpha>();
+		alpha.from=0;
+		alpha.to=1;
+		alpha.duration=0.6f;
+		alpha.style=UITweener.Style.Once;
+		alpha.ResetToBeginning();
+		alpha.enabled=true;
 		Invoke("finish",1.5f);
 	}
 	

@@ -67,7 +67,7 @@ public class NpcConfig
 
 		settings.Encoding=encoding;
 		
-		XmlWriter tw=XmlWriter.Create(stream,settings);
+		XmlWriter writer=XmlWriter.Create(stream,settings);
 		// Declares the xsd and xsi prefixes on the root element of the written file.
 		XmlSerializerNamespaces namespaces=new XmlSerializerNamespaces(new XmlQualifiedName[]{
 									new XmlQualifiedName("xsd",NpcConfig.xsd),
@@ -77,9 +77,9 @@ public class NpcConfig
 		Type type=typeof(Schemas.NpcConfig);		
 
 		XmlSerializer serializer=new XmlSerializer(type);
-		serializer.Serialize(tw,config,namespaces);
+		serializer.Serialize(writer,config,namespaces);
 		
-		tw.Close();
+		writer.Close();
 		stream.Close();
 	}
 
@@ -98,18 +98,18 @@ public class NpcConfig
 			new GameObject("_Npc");
 		}
 		
-		GameObject monster_cover=UnityEngine.Object.Instantiate(
+		GameObject npc_cover=UnityEngine.Object.Instantiate(
 		                                              Resources.Load("Npc/npc")
 		                                      ) as GameObject;
-		monster_cover.transform.name=npc.name;
+		npc_cover.transform.name=npc.name;
 		
-		monster_cover.transform.parent=GameObject.Find("_Npc").transform;
+		npc_cover.transform.parent=GameObject.Find("_Npc").transform;
 		
 		// Reset after parenting so the shell sits at the origin of "_Npc" with no rotation or
 		// scale.
-		monster_cover.transform.localPosition=Vector3.zero;
-		monster_cover.transform.localEulerAngles=Vector3.zero;
-		monster_cover.transform.localScale=Vector3.one;
+		npc_cover.transform.localPosition=Vector3.zero;
+		npc_cover.transform.localEulerAngles=Vector3.zero;
+		npc_cover.transform.localScale=Vector3.one;
 		
 		// The model comes from "npc/" plus model_name. cb is called only after the body is
 		// parented under the shell.
@@ -118,13 +118,13 @@ public class NpcConfig
 		                                     res
                                      	) as GameObject;
 			body.transform.name="body";
-			body.transform.parent=monster_cover.transform;
+			body.transform.parent=npc_cover.transform;
 			body.transform.localScale=Vector3.one;
 			body.transform.localPosition=Vector3.zero;
 			body.transform.localEulerAngles=new Vector3(0,0,0);
-			cb(name,monster_cover);
+			cb(name,npc_cover);
 		},true);
 		
-		return monster_cover;
+		return npc_cover;
 	}
 }

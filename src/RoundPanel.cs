@@ -37,12 +37,12 @@ public class RoundPanel : PanelBase {
 	}
 	
 	void fadeOut(){
-		TweenAlpha V=transform.Find("Label").GetComponent<TweenAlpha>();
-		V.from=1;
-		V.to=0;
-		V.duration=1;
-		V.ResetToBeginning();
-		V.enabled=true;
+		TweenAlpha alpha=transform.Find("Label").GetComponent<TweenAlpha>();
+		alpha.from=1;
+		alpha.to=0;
+		alpha.duration=1;
+		alpha.ResetToBeginning();
+		alpha.enabled=true;
 		Invoke("close",1);
 	}
 	

@@ -97,14 +97,14 @@ public class SceneMapConfig
 
 		settings.Encoding=encoding;
 		
-		XmlWriter tw=XmlWriter.Create(stream,settings);
+		XmlWriter writer=XmlWriter.Create(stream,settings);
 		
 		Type type=typeof(SceneMap);		
 
 		XmlSerializer serializer=new XmlSerializer(type);
-		serializer.Serialize(tw,scene);
+		serializer.Serialize(writer,scene);
 		
-		tw.Close();
+		writer.Close();
 		stream.Close();
 	}
 }

@@ -99,9 +99,9 @@ public class SelectCharacterPanel2PPanel : MonoBehaviour {
 	/// </summary>
 	IEnumerator actionShowPlayer1 () {
 		int idx = 0;
-		Transform player_list = idx == 0 ? GameObject.Find("Model1").transform : GameObject.Find("Model2").transform;
+		Transform model = idx == 0 ? GameObject.Find("Model1").transform : GameObject.Find("Model2").transform;
 
-		Transform old_player = player_list.Find("Player");
+		Transform old_player = model.Find("Player");
 		if (old_player != null) {
 			TweenScale scale = old_player.GetComponent<TweenScale>();
 			scale.from = Vector3.one;
@@ -110,14 +110,14 @@ public class SelectCharacterPanel2PPanel : MonoBehaviour {
 			scale.enabled = true;
 			// Waiting for the 0.5 s shrink before clearing lets the old model visibly scale out.
 			yield return new WaitForSeconds(0.5f);
-			PanelBase.clearGameObjects (player_list);
+			PanelBase.clearGameObjects (model);
 		}
 
 		yield return new WaitForSeconds(0.5f);
 
 		int vocation = idx == 0 ? Game.player.getVocation() : Game.player2.getVocation();
 		// Loading is asynchronous; the callback looks up Model1 again instead of reusing
-		// player_list because the scene may have changed by the time it runs.
+		// model because the scene may have changed by the time it runs.
 		ResourceHelper.Instantiate(Game.getPrefabFromCareer(vocation), Game.getPrefabFromCareer(vocation), (objname, res) => {
 			GameObject player = Instantiate(res) as GameObject;
 			player.name = "Player";
@@ -157,9 +157,9 @@ public class SelectCharacterPanel2PPanel : MonoBehaviour {
 	}
 	IEnumerator actionShowPlayer2 () {
 		int idx = 1;
-		Transform player_list = idx == 0 ? GameObject.Find("Model1").transform : GameObject.Find("Model2").transform;
+		Transform model = idx == 0 ? GameObject.Find("Model1").transform : GameObject.Find("Model2").transform;
 		
-		Transform old_player = player_list.Find("Player");
+		Transform old_player = model.Find("Player");
 		if (old_player != null) {
 			TweenScale scale = old_player.GetComponent<TweenScale>();
 			scale.from = Vector3.one;
@@ -167,7 +167,7 @@ public class SelectCharacterPanel2PPanel : MonoBehaviour {
 			scale.duration = 0.5f;
 			scale.enabled = true;
 			yield return new WaitForSeconds(0.5f);
-			PanelBase.clearGameObjects (player_list);
+			PanelBase.clearGameObjects (model);
 		}
 		
 		yield return new WaitForSeconds(0.5f);
@@ -214,8 +214,8 @@ public class SelectCharacterPanel2PPanel : MonoBehaviour {
 	/// the preview. sels must already be allocated, so init has to run first.
 	/// </summary>
 	void selectPlayer (int idx, int sel) {
-		Transform select_tt = transform.Find(string.Format("SelectFrame/Grid/CharacterListItem{0:00}",sels[idx]));
-		select_tt.Find("PlayerFlag" + (idx + 1)).gameObject.SetActive(false);
+		Transform item = transform.Find(string.Format("SelectFrame/Grid/CharacterListItem{0:00}",sels[idx]));
+		item.Find("PlayerFlag" + (idx + 1)).gameObject.SetActive(false);
 		sels[idx] = sel;
 		InitConfigCareer[] careers = CareerFoundConfigData.getInstance().getCareerConfig();
 		if (idx == 0) {
@@ -223,8 +223,8 @@ public class SelectCharacterPanel2PPanel : MonoBehaviour {
 		} else {
 			Game.player2.setVocation(careers [sel].id);
 		}
-		select_tt = transform.Find(string.Format("SelectFrame/Grid/CharacterListItem{0:00}",sels[idx]));
-		select_tt.Find("PlayerFlag" + (idx + 1)).gameObject.SetActive(true);
+		item = transform.Find(string.Format("SelectFrame/Grid/CharacterListItem{0:00}",sels[idx]));
+		item.Find("PlayerFlag" + (idx + 1)).gameObject.SetActive(true);
 		PanelBase.setSpriteName (transform, "Panel" + (idx + 1) + "/Name/Title", careers[sels[idx]].icon_name + "_" + (idx + 1));
 		if (idx == 0) {
 			// StopCoroutine by name only stops coroutines started by name, which is why the

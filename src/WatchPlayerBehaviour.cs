@@ -107,19 +107,19 @@ public class WatchPlayerBehaviour : MonoBehaviour
     {
         if (ScrollRpgToolBehaviour.instance == null)
             return -4.8f;
-        ScrollRpgToolBehaviour stool = ScrollRpgToolBehaviour.instance;
+        ScrollRpgToolBehaviour map = ScrollRpgToolBehaviour.instance;
         
         float half_width = getHalfWidth();
-        return -stool.getTotalWidth() / 2 + half_width;
+        return -map.getTotalWidth() / 2 + half_width;
     }
 
     public static float getRightX()
     {
         if (ScrollRpgToolBehaviour.instance == null)
             return 4.8f;
-        ScrollRpgToolBehaviour stool = ScrollRpgToolBehaviour.instance;
+        ScrollRpgToolBehaviour map = ScrollRpgToolBehaviour.instance;
 
-        return stool.getTotalWidth() / 2 - getHalfWidth();
+        return map.getTotalWidth() / 2 - getHalfWidth();
     }
 
     /// <summary>
@@ -129,18 +129,18 @@ public class WatchPlayerBehaviour : MonoBehaviour
     {
         if (ScrollRpgToolBehaviour.instance == null)
             return -4.8f;
-        ScrollRpgToolBehaviour stool = ScrollRpgToolBehaviour.instance;
+        ScrollRpgToolBehaviour map = ScrollRpgToolBehaviour.instance;
 
-        return -stool.getTotalWidth() / 2;
+        return -map.getTotalWidth() / 2;
     }
 
     public static float getRightRegionX()
     {
         if (ScrollRpgToolBehaviour.instance == null)
             return 4.8f;
-        ScrollRpgToolBehaviour stool = ScrollRpgToolBehaviour.instance;
+        ScrollRpgToolBehaviour map = ScrollRpgToolBehaviour.instance;
 
-        return stool.getTotalWidth() / 2;
+        return map.getTotalWidth() / 2;
     }
 
     public static void getVisibleRect(out float left_x, out float right_x)

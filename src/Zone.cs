@@ -679,12 +679,12 @@ public class Zone : MonoBehaviour
                 }
             }
             //脚底光圈
-            ResourceHelper.Instantiate ("effect/jiaodiguangquan", "effect/jiaodiguangquan", (name, jt_res) => {
-                GameObject round = Instantiate (jt_res) as GameObject;
+            ResourceHelper.Instantiate ("effect/jiaodiguangquan", "effect/jiaodiguangquan", (name, round_res) => {
+                GameObject round = Instantiate (round_res) as GameObject;
                 round.transform.parent = player.transform;
-                round.transform.localScale = (jt_res as GameObject).transform.localScale;
+                round.transform.localScale = (round_res as GameObject).transform.localScale;
                 round.transform.localPosition = new Vector3 (0, 0, 0);
-                round.transform.localEulerAngles = (jt_res as GameObject).transform.localEulerAngles;
+                round.transform.localEulerAngles = (round_res as GameObject).transform.localEulerAngles;
                 //把材质对象的某个属性值作出特殊处理
                 round.renderer.material.SetColor ("_TintColor", Color.red);
             }, libImmediately: true);
@@ -727,12 +727,12 @@ public class Zone : MonoBehaviour
             Bag.equipFace (playerControl);
 
             //脚底光圈
-            ResourceHelper.Instantiate ("effect/jiaodiguangquan", "effect/jiaodiguangquan", (name, jt_res) => {
-                GameObject round = Instantiate (jt_res) as GameObject;
+            ResourceHelper.Instantiate ("effect/jiaodiguangquan", "effect/jiaodiguangquan", (name, round_res) => {
+                GameObject round = Instantiate (round_res) as GameObject;
                 round.transform.parent = player.transform;
-                round.transform.localScale = (jt_res as GameObject).transform.localScale;
+                round.transform.localScale = (round_res as GameObject).transform.localScale;
                 round.transform.localPosition = new Vector3 (0, 0, 0);
-                round.transform.localEulerAngles = (jt_res as GameObject).transform.localEulerAngles;
+                round.transform.localEulerAngles = (round_res as GameObject).transform.localEulerAngles;
                 round.renderer.material.SetColor ("_TintColor", Color.blue);
             }, libImmediately: true);
             //传送进入技能效果
@@ -1089,12 +1089,12 @@ public class Zone : MonoBehaviour
             player.SetActive (true);
             Bag.equipFace (playerControl);
             //脚底光圈
-            ResourceHelper.Instantiate ("effect/jiaodiguangquan", "effect/jiaodiguangquan", (name, jt_res) => {
-                GameObject round = Instantiate (jt_res) as GameObject;
+            ResourceHelper.Instantiate ("effect/jiaodiguangquan", "effect/jiaodiguangquan", (name, round_res) => {
+                GameObject round = Instantiate (round_res) as GameObject;
                 round.transform.parent = player.transform;
-                round.transform.localScale = (jt_res as GameObject).transform.localScale;
+                round.transform.localScale = (round_res as GameObject).transform.localScale;
                 round.transform.localPosition = new Vector3 (0, 0, 0);
-                round.transform.localEulerAngles = (jt_res as GameObject).transform.localEulerAngles;
+                round.transform.localEulerAngles = (round_res as GameObject).transform.localEulerAngles;
                 //把材质对象的某个属性值作出特殊处理
                 round.renderer.material.SetColor ("_TintColor", Color.red);
             }, libImmediately: true);
@@ -1130,12 +1130,12 @@ public class Zone : MonoBehaviour
                 processCamera ();
                 Bag.equipFace (playerControl);
                 //脚底光圈
-                ResourceHelper.Instantiate ("effect/jiaodiguangquan", "effect/jiaodiguangquan", (name, jt_res) => {
-                    GameObject round = Instantiate (jt_res) as GameObject;
+                ResourceHelper.Instantiate ("effect/jiaodiguangquan", "effect/jiaodiguangquan", (name, round_res) => {
+                    GameObject round = Instantiate (round_res) as GameObject;
                     round.transform.parent = player.transform;
-                    round.transform.localScale = (jt_res as GameObject).transform.localScale;
+                    round.transform.localScale = (round_res as GameObject).transform.localScale;
                     round.transform.localPosition = new Vector3 (0, 0, 0);
-                    round.transform.localEulerAngles = (jt_res as GameObject).transform.localEulerAngles;
+                    round.transform.localEulerAngles = (round_res as GameObject).transform.localEulerAngles;
                     //把材质对象的某个属性值作出特殊处理
                     round.renderer.material.SetColor ("_TintColor", Color.blue);
                 }, libImmediately: true);
