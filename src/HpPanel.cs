@@ -114,12 +114,12 @@ public class HpPanel : PanelBase
 				// Single-player mode: player 1 uses Panel and the second slot is hidden; otherwise
 				// the player-2 name sprite is set.
 				this.transform.Find("Panel2").gameObject.SetActive(false);
-				Schemas.InitConfigCareer careerConfig = CareerFoundConfigData.getInstance().getCareerConfigByID((int)Game.player.getVocation());
+				Schemas.InitConfigCareer careerConfig = CareerFoundConfigData.getInstance().getCareerConfigByID(Game.player.getVocation());
 				setSpriteName(this.transform, "Panel/Name/Sprite", careerConfig.icon_name + "_1");
 			}
 			else
 			{
-				Schemas.InitConfigCareer careerConfig = CareerFoundConfigData.getInstance().getCareerConfigByID((int)Game.player2.getVocation());
+				Schemas.InitConfigCareer careerConfig = CareerFoundConfigData.getInstance().getCareerConfigByID(Game.player2.getVocation());
 				setSpriteName(this.transform, "Panel2/Name/Sprite", careerConfig.icon_name + "_2");
 			}
 			
@@ -193,7 +193,7 @@ public class HpPanel : PanelBase
 		
 		this.setSpriteName("Panel/Head/Icon", Game.getIconFromCareer(Game.player.getVocation()));
 		
-		this.setSpriteName("Panel/Name/Sprite", CareerFoundConfigData.getInstance().getCareerConfigByID((int)Game.player.getVocation()).icon_name + "_1");
+		this.setSpriteName("Panel/Name/Sprite", CareerFoundConfigData.getInstance().getCareerConfigByID(Game.player.getVocation()).icon_name + "_1");
 		
 		UISprite furySprite = this.transform.Find("Panel/Damage").GetComponent<UISprite>();
 		// Rage runs from 0 to 100, so 50 fills half the sprite.
@@ -261,7 +261,7 @@ public class HpPanel : PanelBase
 			
 			this.setSpriteName("Panel2/Head/Icon", Game.getIconFromCareer(Game.player2.getVocation()));
 			
-			this.setSpriteName("Panel2/Name/Sprite", CareerFoundConfigData.getInstance().getCareerConfigByID((int)Game.player2.getVocation()).icon_name + "_2");
+			this.setSpriteName("Panel2/Name/Sprite", CareerFoundConfigData.getInstance().getCareerConfigByID(Game.player2.getVocation()).icon_name + "_2");
 			
 			furySprite = this.transform.Find("Panel2/Damage").GetComponent<UISprite>();
 			furySprite.fillAmount = owner.angry / 100f;

@@ -29,10 +29,10 @@ public class MonsterFSM : FSM
             if (currentState!=null)
             {
                 currentState.exit(this);
-                ((MonsterFSMState)currentState).enabled = false;
+                currentState.enabled = false;
             }
-            currentState = (states[name]);
-            ((MonsterFSMState)currentState).enabled = true;
+            currentState = states[name];
+            currentState.enabled = true;
             ((MonsterFSMState)currentState).this_fsm = this;
             currentState.enter(this);
         }

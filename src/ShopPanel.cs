@@ -117,7 +117,7 @@ public class ShopPanel : PanelBase
 		ResourceHelper.Instantiate(Game.getPrefabFromCareer(CareerFoundConfigData.getInstance().getCareerConfig()[model_idx].id),
        Game.getPrefabFromCareer(CareerFoundConfigData.getInstance().getCareerConfig()[model_idx].id),
        (name, res) => { 
-			GameObject player = GameObject.Instantiate((UnityEngine.Object)res) as GameObject;
+			GameObject player = GameObject.Instantiate(res) as GameObject;
 			player.name = "Player";
 			player.transform.parent = GameObject.Find("Model3").transform;
 			player.transform.localScale = Vector3.zero;
@@ -139,7 +139,7 @@ public class ShopPanel : PanelBase
 			ResourceHelper.Instantiate("effect/chuansongjinru", "effect/chuansongjinru", (name1, obj_res) => { 
 				if (player == null)
 					return;
-				GameObject effect = GameObject.Instantiate((UnityEngine.Object)obj_res) as GameObject;
+				GameObject effect = GameObject.Instantiate(obj_res) as GameObject;
 				effect.transform.parent = player.transform;
 				effect.transform.localScale = Vector3.one;
 				effect.transform.localEulerAngles = Vector3.zero;
@@ -249,7 +249,7 @@ public class ShopPanel : PanelBase
 	{
 		Transform item = transform.Find("ShopPanel/Panel/ShopList/" + string.Format("Item{0:00}", index + 1));
 		ResourceHelper.Instantiate("effect/buy", "effect/buy", (name, res) => {
-			GameObject effect = GameObject.Instantiate((UnityEngine.Object)res) as GameObject;
+			GameObject effect = GameObject.Instantiate(res) as GameObject;
 			effect.transform.parent = item.Find("Background");
 			effect.transform.localPosition = Vector3.zero;
 			effect.transform.localScale = Vector3.one;
@@ -437,7 +437,7 @@ public class ShopPanel : PanelBase
 						string path = "effect/buff_" + (int.Parse (cc.id) - 10);
 						
 						ResourceHelper.Instantiate (path, path, (name, res) => { 
-							GameObject effect = GameObject.Instantiate ((UnityEngine.Object)res) as GameObject; 
+							GameObject effect = GameObject.Instantiate (res) as GameObject; 
 							effect.transform.parent = cntl.transform; 
 							effect.transform.name = "body_buff"; 
 							effect.transform.localPosition = Vector3.zero; 
