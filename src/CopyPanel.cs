@@ -147,7 +147,6 @@ public class CopyPanel : PanelBase {
 		LoadingPanel.tollgate = TollgateConfig.findById(copy_list[selected].id.ToString());
 		// Copy entry always starts at the tollgate's first stage.
 		LoadingPanel.tollgateStage = LoadingPanel.tollgate.stage[0];
-		SceneMap map = SceneMapConfig.findById(LoadingPanel.tollgateStage.id.ToString());
 		Game.initPlayer();
 		Game.initPlayer2();
 		LoadingPanel.lastType = LoadingPanel.type;

@@ -84,9 +84,6 @@ public class CopyScorePanel : PanelBase {
 		setSpriteName("Sprite", rank);
 		// The reward is shown beside the zone gold only; it is not added to the bag here.
 		setLabelText("ScroeInfo/Gold/Value", Zone.gold.ToString()+"   副本奖励:"+gold);
-			
-			
-		Transform starNode = transform.Find("Starts");
 		
 		Invoke("finish",5);
 	}

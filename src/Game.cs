@@ -75,8 +75,7 @@ public class Game
 
     public static string getIconFromCareer(int id)
     {
-        string icon_name = CareerFoundConfigData.getInstance().getCareerConfigByID(id).icon_name + "_small";
-        return icon_name;
+        return CareerFoundConfigData.getInstance().getCareerConfigByID(id).icon_name + "_small";
     }
 
     /// <summary>
@@ -84,8 +83,7 @@ public class Game
     /// </summary>
     public static string getIconFromMonster(string id)
     {
-        string icon_name = "monster_" + id + "_small";
-        return icon_name;
+        return "monster_" + id + "_small";
     }
 
     
@@ -304,26 +302,22 @@ public class Game
 
     public static float getLeftValue(int idx)
     {
-        float value = 0f;
-        return value;
+        return 0f;
     }
 
     public static float getRightValue(int idx)
     {
-        float value = 0f;
-        return value;
+        return 0f;
     }
 
     public static float getUpValue(int idx)
     {
-        float value = 0f;
-        return value;
+        return 0f;
     }
 
     public static float getDownValue(int idx)
     {
-        float value = 0f;
-        return value;
+        return 0f;
     }
 
     public static bool isAKeyUp()

@@ -74,9 +74,7 @@ public class NpcConfig
 									new XmlQualifiedName("xsi","http://www.w3.org/2001/XMLSchema-instance")
 							});
 		
-		Type type=typeof(Schemas.NpcConfig);		
-
-		XmlSerializer serializer=new XmlSerializer(type);
+		XmlSerializer serializer=new XmlSerializer(typeof(Schemas.NpcConfig));
 		serializer.Serialize(writer,config,namespaces);
 		
 		writer.Close();

@@ -99,9 +99,7 @@ public class SceneMapConfig
 		
 		XmlWriter writer=XmlWriter.Create(stream,settings);
 		
-		Type type=typeof(SceneMap);		
-
-		XmlSerializer serializer=new XmlSerializer(type);
+		XmlSerializer serializer=new XmlSerializer(typeof(SceneMap));
 		serializer.Serialize(writer,scene);
 		
 		writer.Close();

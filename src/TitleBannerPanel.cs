@@ -24,8 +24,8 @@ public class TitleBannerPanel : MonoBehaviour {
 		if(owner==null){
 			return ;
 		}
-		Collider coll = owner.gameObject.transform.collider;
-		Vector3 v3= owner.gameObject.transform.position;
+		Collider coll = owner.collider;
+		Vector3 v3= owner.position;
 		
 		if(coll==null){
 			return ;
@@ -49,8 +49,7 @@ public class TitleBannerPanel : MonoBehaviour {
 			}
 		}
 		
-		float min_y = size_y;
-		Vector3 pos = new Vector3(v3.x,v3.y+min_y,v3.z);
+		Vector3 pos = new Vector3(v3.x,v3.y+size_y,v3.z);
 		
 		GameObject camera_node = UIContainer.getInstance().transform.Find("Camera").gameObject;
 		

@@ -62,21 +62,18 @@ public class Watch2PlayersBehaviour : MonoBehaviour
             {
                 Vector3[] corners = NGUITools.GetWorldCorners(Camera.main);
                 
-                // max_x takes the smaller hero x, min_x the larger.
-                float max_x = target.localPosition.x < target2.localPosition.x ? target.localPosition.x : target2.localPosition.x;
-                float min_x = target.localPosition.x > target2.localPosition.x ? target.localPosition.x : target2.localPosition.x;
-                max_x -= 1.5f;
-                min_x += 2f;
-                float left_xx = corners[0].x - max_x;
-                float right_xx = corners[2].x - min_x;
+                float left_limit = target.localPosition.x < target2.localPosition.x ? target.localPosition.x : target2.localPosition.x;
+                float right_limit = target.localPosition.x > target2.localPosition.x ? target.localPosition.x : target2.localPosition.x;
+                left_limit -= 1.5f;
+                right_limit += 2f;
                 // Zooms out at one unit per second while the left view edge is past the leftmost
                 // hero minus 1.5; otherwise zooms in while the right edge is past the rightmost
                 // hero plus 2.
-                if (corners[0].x > max_x && Camera.main.orthographicSize < 3.5f)
+                if (corners[0].x > left_limit && Camera.main.orthographicSize < 3.5f)
                 {
                     Camera.main.orthographicSize += 1 * Time.deltaTime;
                 }
-                else if (corners[2].x > min_x && Camera.main.orthographicSize > 2.5f)
+                else if (corners[2].x > right_limit && Camera.main.orthographicSize > 2.5f)
                 {
                     Camera.main.orthographicSize -= 1 * Time.deltaTime;
                 }
@@ -99,7 +96,6 @@ public class Watch2PlayersBehaviour : MonoBehaviour
     /// </summary>
     public bool canMoveTo(GameObject owner, Vector3 pos)
     {
-        Vector3[] corners = NGUITools.GetWorldCorners(Camera.main);
         if (owner == target.gameObject)
         {
          	 float old_diff = Mathf.Abs(target.localPosition.x - target2.localPosition.x);

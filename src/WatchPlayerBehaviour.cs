@@ -95,8 +95,7 @@ public class WatchPlayerBehaviour : MonoBehaviour
     public static float getHalfWidth()
     {
         Vector3[] corners = NGUITools.GetWorldCorners(Camera.main);
-        float half_width = (corners[2].x - corners[0].x) / 2;
-        return half_width;
+        return (corners[2].x - corners[0].x) / 2;
     }
 
     /// <summary>

@@ -153,7 +153,6 @@ public class Zone : MonoBehaviour
         // gold can be bought only on the frame the label changes, because the key is read just
         // once per step.
         int counter = 9;
-        bool need_re_check = false;
         //是否复活计数器正在工作
         isReviveCounter = true;
         //1单人创角色界面
