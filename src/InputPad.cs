@@ -275,7 +275,7 @@ public class InputPad : MonoBehaviour
             s = "03";
         }
 		
-		// The COM player reads Game.player and every other player reads Game.player2.
+		// Player 1 reads Game.player and every other player reads Game.player2.
 		if (cntl.playerType == GamePlayerType.P1)
         {
         	s = (100 + Game.player.getVocation()).ToString() + s;
@@ -459,7 +459,7 @@ public class InputPad : MonoBehaviour
 	}
 	
     /// <summary>
-    /// Only the COM player reads the keyboard; others never report a key here.
+    /// Only player 1 reads the keyboard; others never report a key here.
     /// </summary>
     private bool isAttackDown(out string key)
     {
